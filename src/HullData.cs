@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Asset that stores a list of outline paths.
+/// </summary>
+public class HullData : ScriptableObject {
+
+	public HullPath[] paths;
+	
+}
