@@ -39,7 +39,7 @@ public class FadeQuad : MonoBehaviour
 		clearWhite = Color.white;
 		clearWhite.a = 0;
 		
-		black = Color.white;
+		black = Color.black;
         if(StartBlack)
             SetColor(black);
         else if(StartWhite)

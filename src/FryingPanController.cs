@@ -144,6 +144,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 				fgo.stuckTime = Time.time;
 				fgo.lastStuckCheck = Time.time;
 				fgo.stuckTimes = 0;
+				stuckFood.Add(fgo);
 			}
 			
 			Vector2 vel;

@@ -166,7 +166,7 @@ public class StartMenuTest : SingleBehaviour<StartMenuTest>
 
     public void OnHardwareButtonClicked(HardwareButtons.HardwareButton button)
     {
-        if (button == HardwareButtons.HardwareButton.Menu)
+        if (button == HardwareButtons.HardwareButton.Options)
         {
             // Plate colliders are on only in selection, so the first one serves as the state flag.
             // An empty characterPlates array throws here.

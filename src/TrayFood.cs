@@ -230,9 +230,7 @@ public class TrayFood : MonoBehaviour
                 // the whole animation.
                 float time = currentLerpTime / (SingleBehaviour<TrayController>.Instance.LerpTime * .5f);
                 time = SingleBehaviour<TrayController>.Instance.FoodAbsorbCurve.Evaluate(time);
-                // This assignment also moves absorbStartPosition up 0.8 every frame the absorb
-                // runs.
-                Vector3 startOffset = absorbStartPosition = absorbStartPosition + new Vector3(0f, .8f, 0f);
+                Vector3 startOffset = absorbStartPosition + new Vector3(0f, .8f, 0f);
 
                 Vector3 vectorA = Vector3.Lerp(absorbStartPosition, startOffset, time);
                 Vector3 vectorB = Vector3.Lerp(startOffset, vector4, time);

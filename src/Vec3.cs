@@ -90,12 +90,10 @@ public class Vec3 {
         );
     }
 
-    /// <summary>
-    /// Builds the string but never outputs it.
-    /// </summary>
     public static void Print(Vector3[] vectors) {
         string s = "Vector3 Length: " + vectors.Length + "\n";
         foreach (var v in vectors)
             s += "( " + v.x + " , " + v.y + " , " + v.z + " ) ";
+        Debug.Log(s);
     }
 }

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Stands in for the loading scene: the character loader and the pepper particles.
+/// </summary>
+public static class LoadingScene
+{
+	public static void Build()
+	{
+		Art.Object("Main Camera", null, Vector3.zero).AddComponent<Camera>();
+		Art.Object("Loader", null, Vector3.zero).AddComponent<CharacterLoader>().KitchenScene = Scenes.Kitchen;
+		GameObject pepper = Art.Object("LoaderParticles", null, new Vector3(0, 0, 5));
+		pepper.AddComponent<LoaderParticles>().pepperPS = Art.Particles("Pepper", pepper.transform, Vector3.zero);
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Tastes the tray's spice items give to food and drinks.
+/// </summary>
+public enum SpiceTaste {
+	SALT,
+	LEMON
+}

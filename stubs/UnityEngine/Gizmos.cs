@@ -1,0 +1,15 @@
+// Stand-in for Unity's Gizmos (UnityEngine): editor-only drawing, so the draw calls show nothing here.
+namespace UnityEngine {
+	public static class Gizmos {
+		public static Color color = Color.white;
+
+		public static void DrawLine(Vector3 from, Vector3 to) {
+		}
+
+		public static void DrawRay(Vector3 from, Vector3 direction) {
+		}
+
+		public static void DrawWireSphere(Vector3 center, float radius) {
+		}
+	}
+}

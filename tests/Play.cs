@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts a scene from example/'s builders on a fresh engine, keeps what it prints, and plays input
+/// lines as example/ reads them.
+/// </summary>
+public static class Play
+{
+	public static readonly List<string> Lines = new List<string>();
+
+	public static void Start(string scene, bool handheld = false)
+	{
+		EngineHost.Reset();
+		Lines.Clear();
+		EngineHost.Output = Lines.Add;
+		StartMenuTest.GoDirectlyToChracterScene = false;
+		if (handheld)
+			EngineHost.SetDeviceType(DeviceType.Handheld);
+		Scenes.Start(scene);
+	}
+
+	public static void Input(params string[] lines)
+	{
+		foreach (string line in lines)
+			Commands.Run(line);
+	}
+
+	public static bool Printed(string line)
+	{
+		return Lines.Contains(line);
+	}
+}
