@@ -41,6 +41,13 @@ public static class Commands
 		case "show":
 			Show(w[1]);
 			break;
+		case "food":
+			Food(w[1]);
+			break;
+		case "tool":
+			SingleBehaviour<ToolLoader>.Instance.Load((string)typeof(ToolLoader).GetField(w[1] + "Scene").GetValue(SingleBehaviour<ToolLoader>.Instance));
+			EngineHost.Frame();
+			break;
 		case "quit":
 			return false;
 		default:
@@ -119,6 +126,15 @@ public static class Commands
 		}
 		EngineHost.Print("no object named " + name);
 		return null;
+	}
+
+	/// <summary>A food from the example's blueprints comes into the current tool, as the fridge would hand it.</summary>
+	public static FoodGameObject Food(string name)
+	{
+		FoodGameObject fgo = SingleBehaviour<FoodController>.Instance.SpawnFood(new FoodInstance(Foods.Get(name)));
+		EngineHost.Print(string.Format("food: {0} at {1} scale {2}", name, fgo.trans.position, fgo.Scale.x));
+		EngineHost.Frame();
+		return fgo;
 	}
 
 	/// <summary>Prints the object's place and each of its components' public fields and properties.</summary>

@@ -35,6 +35,10 @@ public static class KitchenScene
 		GameObject tools = Art.Object("Tools", null, Vector3.zero);
 		ToolLoader loader = tools.AddComponent<ToolLoader>();
 		loader.CharacterViewScene = Scenes.CharacterView;
+		loader.FryingPanScene = Scenes.FryingPan;
+		loader.CookingPotScene = Scenes.CookingPot;
+		loader.DeepFrierScene = Scenes.DeepFryer;
+		loader.BlenderScene = Scenes.Blender;
 		loader.DefaultScene = Scenes.CharacterView;
 		tools.AddComponent<GameController>();
 		Art.Object("Ground", null, new Vector3(0, -4, 0)).AddComponent<GroundMarker>();

@@ -10,6 +10,10 @@ public static class Scenes
 	public const string Loading = "LoadingScene";
 	public const string Kitchen = "KitchenScene";
 	public const string CharacterView = "CharacterViewScene";
+	public const string FryingPan = "FryingPanScene";
+	public const string CookingPot = "CookingPotScene";
+	public const string DeepFryer = "DeepFryerScene";
+	public const string Blender = "BlenderScene";
 
 	public static void Register()
 	{
@@ -17,6 +21,10 @@ public static class Scenes
 		EngineHost.RegisterScene(Loading, LoadingScene.Build);
 		EngineHost.RegisterScene(Kitchen, KitchenScene.Build);
 		EngineHost.RegisterScene(CharacterView, CharacterViewScene.Build);
+		EngineHost.RegisterScene(FryingPan, FryingPanScene.Build);
+		EngineHost.RegisterScene(CookingPot, CookingPotScene.Build);
+		EngineHost.RegisterScene(DeepFryer, DeepFryerScene.Build);
+		EngineHost.RegisterScene(Blender, BlenderScene.Build);
 	}
 
 	/// <summary>Registers the scenes and loads the first, as the engine does at launch.</summary>
