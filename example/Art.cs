@@ -60,13 +60,13 @@ public static class Art
 		{
 			if (field.FieldType == typeof(SAEffect))
 			{
-				SAEffect effect = Object(field.Name, hub.transform, Vector3.zero).AddComponent<SAEffect>();
+				SAEffect effect = Object(field.Name + "Sound", hub.transform, Vector3.zero).AddComponent<SAEffect>();
 				effect.Clip = Clip(field.Name, 0.3f);
 				field.SetValue(hub, effect);
 			}
 			else if (field.FieldType == typeof(SALoop))
 			{
-				SALoop loop = Object(field.Name, hub.transform, Vector3.zero).AddComponent<SALoop>();
+				SALoop loop = Object(field.Name + "Sound", hub.transform, Vector3.zero).AddComponent<SALoop>();
 				loop.Clip = Clip(field.Name, 2f);
 				field.SetValue(hub, loop);
 			}
