@@ -73,15 +73,19 @@ public static class Art
 		}
 	}
 
-	/// <summary>Every ParticleEffect field of the hub gets an emitter with one child emitter, named after the field.</summary>
+	/// <summary>
+	/// Every ParticleEffect field of the hub gets a prefab: an emitter with one child emitter, named after the field,
+	/// that plays only when fired.
+	/// </summary>
 	public static void Effects(ParticleHub hub)
 	{
 		foreach (FieldInfo field in hub.GetType().GetFields())
 		{
 			if (field.FieldType != typeof(ParticleEffect))
 				continue;
-			ParticleSystem ps = Particles(field.Name, hub.transform, Vector3.zero);
-			Particles(field.Name + "Child", ps.transform, Vector3.zero);
+			ParticleSystem ps = Prefab(field.Name).AddComponent<ParticleSystem>();
+			ps.playOnAwake = false;
+			Particles(field.Name + "Child", ps.transform, Vector3.zero).playOnAwake = false;
 			field.SetValue(hub, ps.gameObject.AddComponent<ParticleEffect>());
 		}
 	}

@@ -1,13 +1,83 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the frying-pan tool scene.
+/// Stands in for the frying-pan tool scene, seen from the front: the pan's centre, a static wall
+/// body ringing it on the container layer, the pan art wobbling on its pivot with the bubbles, the
+/// frying sounds and the warm-up blend, and a tool shelf.
 /// </summary>
 public static class FryingPanScene
 {
+	public const float PanRadius = 2.5f;
+	const float Outer = PanRadius + 6;
+
 	public static void Build()
 	{
 		GameObject root = Art.Object("FryingPan", null, Vector3.zero);
-		root.AddComponent<ToolRootController>().ToolType = ToolType.FryingPan;
+		ToolRootController trc = root.AddComponent<ToolRootController>();
+		trc.ToolType = ToolType.FryingPan;
+		trc.AllowFoodInnerCollision = true;
+		// Spice items poured over the pan tilt forward and hang in front of the food.
+		trc.TrayItemAngleOffset = 30;
+		trc.TrayItemDepthOffset = -1;
+		trc.TrayItemDownScale = 0.8f;
+
+		Transform pan = Art.Object("Pan", root.transform, new Vector3(0, -1, 0)).transform;
+		Transform pivot = Art.Object("PanPivot", pan, Vector3.zero).transform;
+		GameObject art = Art.Quad("PanArt", pivot, new Vector3(0, 0, 0.5f), new Vector3(2 * PanRadius + 1, 2 * PanRadius + 1, 1), false);
+		CookingPanBlender blender = art.AddComponent<CookingPanBlender>();
+		blender.WarmupCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
+		PanBubbles bubbles = Art.Object("PanBubbles", pivot, new Vector3(0, 0, 0.4f)).AddComponent<PanBubbles>();
+
+		FryingPanController controller = root.AddComponent<FryingPanController>();
+		controller.PanTransform = pan;
+		controller.PanRadius = PanRadius;
+		controller.CollisionRotationPivot = pivot;
+		// A touch at the centre pushes at the feedback threshold, at the rim harder, so it wobbles.
+		controller.MinSpeedForFeedback = 5;
+		controller.SpeedForMaxRotation = 30;
+		controller.MaxRotationOnCollision = 5;
+		controller.wallBody = Wall(pan);
+		controller.ComponentToAttach = Art.Object("Attachment", root.transform, Vector3.zero).AddComponent<AttachableComponent>();
+		controller.MovableBubbles = new PanBubbles[] { bubbles };
+
+		FryinPanSoundFX sound = root.AddComponent<FryinPanSoundFX>();
+		sound.FryingLoopCrescendoCurve = AnimationCurve.Linear(0, 0, 1, 1);
+		sound.introLoopCrescendoDuration = 3;
+		sound.SoundLoopPosition = pan;
+
+		GameObject shelf = Art.Quad("ToolShelf", root.transform, new Vector3(-6, 0.5f, 1), new Vector3(2, 1, 1), true);
+		shelf.AddComponent<ShelfController>();
+		ButterSetup.Add(root.transform);
+	}
+
+	/// <summary>
+	/// A static body whose fixtures ring the pan from PanRadius out, on the container layer's bit
+	/// (1 &lt;&lt; layer): food past the ring's inner edge is against the wall. The stand-in world does
+	/// not push bodies apart, so food goes through the wall; the ring reaches past the view, so food
+	/// that left the pan stays in it long enough to count as stuck and returns to the tray.
+	/// </summary>
+	static B2DBody Wall(Transform pan)
+	{
+		GameObject wall = Art.Object("PanWall", pan, Vector3.zero);
+		B2DBody body = wall.AddComponent<B2DBody>();
+		body.isStatic = true;
+		FoodShape shape = wall.AddComponent<FoodShape>();
+		shape.categoryBits = 1 << (int)Box2DCollisionLayers.container;
+		List<Vector2> tris = new List<Vector2>();
+		const int n = 16;
+		for (int i = 0; i < n; i++)
+		{
+			Vector2 a = Dir(i, n), b = Dir(i + 1, n);
+			tris.AddRange(new Vector2[] { a * PanRadius, b * PanRadius, b * Outer });
+			tris.AddRange(new Vector2[] { a * PanRadius, b * Outer, a * Outer });
+		}
+		shape.shapeTriangles = tris.ToArray();
+		return body;
+	}
+
+	static Vector2 Dir(int i, int n)
+	{
+		return new Vector2(Mathf.Cos(i * 2 * Mathf.PI / n), Mathf.Sin(i * 2 * Mathf.PI / n));
 	}
 }

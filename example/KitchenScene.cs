@@ -46,30 +46,67 @@ public static class KitchenScene
 		Clock arms = clock.AddComponent<Clock>();
 		arms.hoursArm = Art.Object("HoursArm", clock.transform, Vector3.zero).transform;
 		arms.minutesArm = Art.Object("MinutesArm", clock.transform, Vector3.zero).transform;
+		KitchenExtras.Add();
 	}
 
-	/// <summary>The tray: a shelf below the view with three plates, seen by the tray camera.</summary>
+	/// <summary>
+	/// The tray: a shelf below the view with three plates and two spice items (salt, lemon), seen by
+	/// the tray camera. The shelf's board is a child, so what lies on the shelf keeps its own scale.
+	/// </summary>
 	static void Tray()
 	{
 		GameObject tray = Art.Object("Tray", null, Vector3.zero);
 		TrayController controller = tray.AddComponent<TrayController>();
-		GameObject shelf = Art.Quad("TrayShelf", tray.transform, new Vector3(0, -7, 0), new Vector3(12, 2.5f, 1), true);
+		GameObject shelf = Art.Object("TrayShelf", tray.transform, new Vector3(0, -7, 0));
 		controller.TrayShelf = shelf.transform;
-		controller.TrayCollider = shelf.collider;
+		controller.TrayCollider = Art.Quad("TrayBoard", shelf.transform, Vector3.zero, new Vector3(12, 2.5f, 1), true).collider;
 		controller.OpenOffset = new Vector3(0, 3, 0);
 		controller.FoodAbsorbCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
 		TrayFood trayFood = Art.Prefab("TrayFood").AddComponent<TrayFood>();
 		trayFood.gameObject.AddComponent<MeshFilter>();
 		trayFood.gameObject.AddComponent<BoxCollider>();
-		Art.Object("Shadow", trayFood.transform, Vector3.zero).AddComponent<TrayShadow>();
+		Art.Quad("Shadow", trayFood.transform, Vector3.zero, Vector3.one, false).AddComponent<TrayShadow>();
 		controller.Plates = new TrayPlate[3];
 		for (int i = 0; i < 3; i++)
 		{
-			controller.Plates[i] = Art.Object("Plate" + i, shelf.transform, new Vector3(-0.3f + 0.3f * i, 0, -0.1f)).AddComponent<TrayPlate>();
+			controller.Plates[i] = Art.Object("Plate" + i, shelf.transform, new Vector3(-4 + 2.5f * i, 0, -0.1f)).AddComponent<TrayPlate>();
 			controller.Plates[i].TrayFoodPrefab = trayFood;
 		}
+		Spice("Salt", SpiceTaste.SALT, shelf.transform, 3.5f);
+		Spice("Lemon", SpiceTaste.LEMON, shelf.transform, 5f);
 		GameObject trayCam = Art.Object("TrayCamera", null, new Vector3(0, 0, -10));
 		trayCam.AddComponent<TrayCamera>().Cam = trayCam.AddComponent<Camera>();
+	}
+
+	/// <summary>
+	/// A spice item on the shelf; its pour and burst emitters sit at its top, which turns down when
+	/// it is poured. The lemon squeezes with a "Squeeze" clip.
+	/// </summary>
+	static void Spice(string name, SpiceTaste taste, Transform shelf, float x)
+	{
+		GameObject go = Art.Quad(name, shelf, new Vector3(x, 0, -0.3f), Vector3.one * 0.7f, true);
+		TrayItem item = go.AddComponent<TrayItem>();
+		item.taste = taste;
+		item.particleSystem = Art.Particles(name + "Pour", go.transform, new Vector3(0, 0.5f, 0));
+		item.particleSystem.playOnAwake = false;
+		item.particleSystem.gameObject.AddComponent<ParticleDelegate>();
+		item.burstParticleSystem = Art.Particles(name + "Burst", go.transform, new Vector3(0, 0.5f, 0));
+		item.burstParticleSystem.playOnAwake = false;
+		item.ShakeSoundEffect = go.AddComponent<SAEffect>();
+		item.ShakeSoundEffect.Clip = Art.Clip(name + "Shake", 0.3f);
+		item.UseSplat = true;
+		item.SplatColor = taste == SpiceTaste.LEMON ? Color.yellow : Color.white;
+		item.LiquidColor = item.SplatColor;
+		if (taste != SpiceTaste.LEMON)
+			return;
+		item.LemonMinDrop = 1;
+		item.LemonMaxDrop = 3;
+		item.LemonAnimation = go.AddComponent<Animation>();
+		item.LemonAnimation.playAutomatically = false;
+		AnimationClip squeeze = new AnimationClip();
+		squeeze.name = "Squeeze";
+		squeeze.length = 0.5f;
+		item.LemonAnimation.AddClip(squeeze, "Squeeze");
 	}
 
 	/// <summary>The food controller with the prefab every food in a tool is made from.</summary>

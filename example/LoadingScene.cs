@@ -10,6 +10,14 @@ public static class LoadingScene
 		Art.Object("Main Camera", null, Vector3.zero).AddComponent<Camera>();
 		Art.Object("Loader", null, Vector3.zero).AddComponent<CharacterLoader>().KitchenScene = Scenes.Kitchen;
 		GameObject pepper = Art.Object("LoaderParticles", null, new Vector3(0, 0, 5));
-		pepper.AddComponent<LoaderParticles>().pepperPS = Art.Particles("Pepper", pepper.transform, Vector3.zero);
+		LoaderParticles loader = pepper.AddComponent<LoaderParticles>();
+		loader.pepperPS = Art.Particles("Pepper", pepper.transform, Vector3.zero);
+		loader.pepperPS.playOnAwake = false;
+		// The loader's clip shakes the pepper at its start.
+		AnimationClip shake = new AnimationClip();
+		shake.name = "PepperShake";
+		shake.length = 1f;
+		shake.AddEvent(new AnimationEvent { time = 0f, functionName = "Pepper" });
+		pepper.AddComponent<Animation>().clip = shake;
 	}
 }

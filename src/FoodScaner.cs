@@ -26,7 +26,7 @@ public class FoodScaner : MonoBehaviour {
 		
 		bool hitted = false;
 		
-		Color colorSum = Color.black;
+		Color colorSum = Color.clear;
 		int count = 0;
 		float area = 0;
 		foreach(RaycastHit hit in hits){

@@ -213,6 +213,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 		if(stuckFood != null && stuckFood.Count > 0) {
 			List<FoodGameObject> removeList = new List<FoodGameObject>();
 			foreach(FoodGameObject fgo in stuckFood) {
+				if(fgo == null) { removeList.Add(fgo); continue; }
 				Vector2 pointA, pointB;
 				// Overlap is checked at most every 0.2 s per food. A hit counts only when the wall
 				// ray meets a fixture closer to the centre than the food's nearest point.

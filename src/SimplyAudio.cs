@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -66,17 +67,30 @@ public class SimplyAudio : SingleBehaviour<SimplyAudio> {
 		return source;
 	}
 
-	public SASource PlayLoop(SALoop loop, SASource source, Vector3 position, float volume = 1f, float pitch = 1f) {
-		source = PlayLoop(loop, source, volume, pitch);
+	/// <summary>
+	/// Without a volume the loop keeps the volume and pitch it has, as in PlayLoop(loop, source).
+	/// </summary>
+	public SASource PlayLoop(SALoop loop, SASource source, Vector3 position, float volume = -1f, float pitch = 1f) {
+		source = volume < 0 ? PlayLoop(loop, source) : PlayLoop(loop, source, volume, pitch);
 		if(source != null)
 			source.Audio.transform.position = position;
 		return source;
 	}
 
-	void LateUpdate() {
-		foreach(SASource source in loops) {
-			if(source.LastFrame != Time.frameCount && source.Audio.isPlaying)
-				source.Audio.Stop();
+	void Start() {
+		StartCoroutine(StopUncalledLoops());
+	}
+
+	/// <summary>
+	/// Runs at the end of each frame, so a loop called from any LateUpdate counts for that frame.
+	/// </summary>
+	IEnumerator StopUncalledLoops() {
+		while(true) {
+			yield return new WaitForEndOfFrame();
+			foreach(SASource source in loops) {
+				if(source.LastFrame != Time.frameCount && source.Audio.isPlaying)
+					source.Audio.Stop();
+			}
 		}
 	}
 

@@ -67,20 +67,14 @@ namespace UnityEngine {
 				if (Runs(c))
 					c.EngineUpdate();
 			Send("LateUpdate");
+			// Destroyed before rendering, so the end of the frame finds them gone; what the end of the frame
+			// destroys goes after it.
+			DestroyDue();
 			endsOfFrame++;
 			foreach (Coroutine c in coroutines.ToArray())
 				if (c.DueAtEndOfFrame())
 					c.Step();
-
-			for (int i = 0; i < destroys.Count; ) {
-				if (destroys[i].Value > Time.time) {
-					i++;
-					continue;
-				}
-				Object obj = destroys[i].Key;
-				destroys.RemoveAt(i);
-				obj.DestroyNow();
-			}
+			DestroyDue();
 
 			KeyValuePair<string, bool>[] due = loads.ToArray();
 			loads.Clear();
@@ -97,6 +91,18 @@ namespace UnityEngine {
 					script.UpdateState();
 			}
 			Input.keysUp.Clear();
+		}
+
+		static void DestroyDue() {
+			for (int i = 0; i < destroys.Count; ) {
+				if (destroys[i].Value > Time.time) {
+					i++;
+					continue;
+				}
+				Object obj = destroys[i].Key;
+				destroys.RemoveAt(i);
+				obj.DestroyNow();
+			}
 		}
 
 		// Prints at once; the scene changes at the end of the frame.
