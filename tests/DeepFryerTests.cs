@@ -8,10 +8,16 @@ public class DeepFryerTests
 	static DeepFryerController Fryer(params string[] lines)
 	{
 		Play.Start(Scenes.Kitchen);
-		Random.seed = 1;
 		Play.Input("frames 5", "tool DeepFrier", "frames 2");
 		Play.Input(lines);
 		return SingleBehaviour<DeepFryerController>.Instance;
+	}
+
+	/// <summary>The food comes in with the same start velocity each run.</summary>
+	static FoodGameObject Food(string name)
+	{
+		Random.seed = 1;
+		return Commands.Food(name);
 	}
 
 	static DeepFryerBasket Basket
@@ -87,7 +93,7 @@ public class DeepFryerTests
 	public void FoodDeepFriesOnlyWithTheBasketDownInHighHeatAndSmokeFollowsTheHeat()
 	{
 		DeepFryerController fryer = Fryer();
-		FoodGameObject food = Commands.Food("Tomato");
+		FoodGameObject food = Food("Tomato");
 		Play.Input("frames 20");
 		Assert.Equal(0f, Cooked(food));
 		Assert.False(fryer.Smoke.isPlaying);
@@ -108,7 +114,7 @@ public class DeepFryerTests
 	{
 		DeepFryerController fryer = Fryer("frames 20");
 		Assert.Equal(fryer.HeatPercent - fryer.MinimumHeat, Loop("DeepFryingLoop").volume, 5);
-		FoodGameObject food = Commands.Food("Tomato");
+		FoodGameObject food = Food("Tomato");
 		Assert.Null(Loop("DeepFryingFoodLoop"));
 		Play.Input("frames 60");
 		Assert.Equal(fryer.HeatPercent - 0.4f, Loop("DeepFryingFoodLoop").volume, 5);
@@ -131,6 +137,7 @@ public class DeepFryerTests
 	{
 		Fryer();
 		FoodController foods = SingleBehaviour<FoodController>.Instance;
+		Random.seed = 1;
 		FoodGameObject first = foods.SpawnFood(new FoodInstance(Foods.Get("Tomato")));
 		FoodGameObject second = foods.SpawnFood(new FoodInstance(Foods.Get("Tomato")));
 		Vector2 velocity;
@@ -146,13 +153,13 @@ public class DeepFryerTests
 	public void OnlyHeadOnWallHitsPlayTheBasketSound()
 	{
 		Fryer();
-		FoodGameObject food = Commands.Food("Tomato");
+		FoodGameObject food = Food("Tomato");
 		food.trans.position = new Vector3(1.4f, 0, 0);
 		B2D.SetLinearVelocity(food.body.body, new Vector2(0, 10));
 		Play.Input("frames 10");
 		Assert.False(Play.Printed("audio play: FoodHitsBasket on Effect"));
 		SingleBehaviour<FoodController>.Instance.DestroyFoodGameObject(food);
-		food = Commands.Food("Tomato");
+		food = Food("Tomato");
 		food.trans.position = new Vector3(0.5f, 0, 0);
 		B2D.SetLinearVelocity(food.body.body, new Vector2(10, 0));
 		Play.Input("frames 20");
@@ -178,7 +185,7 @@ public class DeepFryerTests
 		DeepFryerController fryer = Fryer("frames 130");
 		fryer.HeatCurve = AnimationCurve.Linear(0, 0.75f, 1, 0.75f);
 		Play.Input("frames 2");
-		FoodGameObject food = Commands.Food("Tomato");
+		FoodGameObject food = Food("Tomato");
 		Play.Input("frames 30");
 		Assert.Equal(0.8f, fryer.HeatPercent);
 		Assert.Equal(0f, Cooked(food));
@@ -193,8 +200,8 @@ public class DeepFryerTests
 	public void ANewFoodIsPushedOffTheFoodItOverlapsThenSnappedIntoThePan()
 	{
 		Fryer();
-		Commands.Food("Tomato").trans.position = new Vector3(0.5f, 0, 0);
-		Commands.Food("Carrot");
+		Food("Tomato").trans.position = new Vector3(0.5f, 0, 0);
+		Food("Carrot");
 		// Pushed 2.25 away from the tomato, then pulled back to PanRadius less half the carrot's length.
 		Assert.True(Play.Printed("food: Carrot at (-1.0, 0.0, 0.0) scale 1"));
 	}

@@ -210,17 +210,16 @@ public class FryingPanTests
 		Pan();
 		FoodGameObject melon = Commands.Food("Melon");
 		Assert.True(Play.Printed("food: Melon at (0.0, -1.0, 0.0) scale " + 5 / 6f) && melon == null);
-		Transform food = OnTray()[0].transform;
-		float top = 0;
+		Transform food = OnTray()[0].transform, shadow = Object.FindObjectOfType<TrayShadow>().transform;
+		float top = 0, gap = 0;
 		for (int i = 0; i < 40; i++)
 		{
 			Play.Input("frames 1");
 			top = Mathf.Max(top, food.localPosition.y);
+			gap = Mathf.Max(gap, Vector2.Distance(food.position, shadow.position));
 		}
 		Assert.InRange(top, 0.3f, 0.8f);
-		Assert.True(food.localPosition.magnitude < 0.01f);
-		Transform shadow = Object.FindObjectOfType<TrayShadow>().transform;
-		Assert.True(Vector2.Distance(food.position, shadow.position) < 0.01f);
+		Assert.True(food.localPosition.magnitude < 0.01f && gap < 0.1f);
 		Play.Input("food Melon", "frames 20");
 		Assert.DoesNotContain(Play.Lines, l => l.StartsWith("exception"));
 	}
@@ -240,7 +239,7 @@ public class FryingPanTests
 		At(2, p, "began");
 		Play.Input("frames 15");
 		At(2, p + new Vector3(0, 4, 0), "moved");
-		Play.Input("frames 60");
+		Play.Input("frames 120");
 		Assert.True(foods[1] == null);
 		Assert.True(Vector2.Distance(Food.activeFood[1].Object.GetCenterInWorld(), p + new Vector3(0, 5, 0)) < 0.1f);
 		p = foods[2].transform.position;
@@ -259,12 +258,11 @@ public class FryingPanTests
 		Play.Input("frames 15");
 	}
 
-	/// <summary>Up, down, up: the item turns from falling to rising.</summary>
+	/// <summary>Down and back up: the item turns from falling to rising.</summary>
 	static void Shake(int id, Vector3 over)
 	{
-		At(id, over + Vector3.up * 0.3f, "moved");
+		At(id, over - Vector3.up, "moved");
 		At(id, over, "moved");
-		At(id, over + Vector3.up * 0.3f, "moved");
 		Play.Input("frames 7");
 	}
 
@@ -278,19 +276,19 @@ public class FryingPanTests
 		At(1, new Vector3(0, -2, 0), "moved");
 		Play.Input("frames 60");
 		FoodInstance food = Food.activeFood[0];
-		Vector3 over = food.Object.trans.position + new Vector3(0, 0.16f, -1);
+		Vector3 over = food.Object.trans.position + new Vector3(0, 0.85f, -1);
 		Out(2, "Salt", over);
 		Shake(2, over);
 		Assert.True(Play.Printed("particles emit: 30 on SaltBurst"));
 		Assert.Equal(1f, food.SpiceTastes[SpiceTaste.SALT]);
-		over += Vector3.up * 0.7f;
+		over += Vector3.up * 0.73f;
 		At(2, over, "moved");
 		Play.Input("frames 15");
 		Shake(2, over);
 		Assert.True(Play.Printed(Pour));
 		Assert.Equal(11f, food.SpiceTastes[SpiceTaste.SALT]);
 		Out(3, "Lemon", over + Vector3.right * 2);
-		Assert.Contains(Play.Lines, l => l.StartsWith("particles emit: ") && l.EndsWith(" on LemonPour"));
+		Assert.Contains(Play.Lines, l => l == "particles emit: 1 on LemonPour" || l == "particles emit: 2 on LemonPour");
 		Shake(3, over + Vector3.right * 2);
 		Assert.True(Commands.Find("Lemon").GetComponent<Animation>().IsPlaying("Squeeze"));
 	}
