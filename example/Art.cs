@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -104,5 +105,50 @@ public static class Art
 			holder.SetActive(false);
 		}
 		return Object(name, holder.transform, Vector3.zero);
+	}
+
+	/// <summary>
+	/// A static body whose fixtures ring a pan from the inner to the outer radius, on the container
+	/// layer's bit (1 &lt;&lt; layer) against which the tools tell wall hits.
+	/// </summary>
+	public static B2DBody Wall(string name, Transform parent, float inner, float outer)
+	{
+		GameObject wall = Object(name, parent, Vector3.zero);
+		B2DBody body = wall.AddComponent<B2DBody>();
+		body.isStatic = true;
+		FoodShape shape = wall.AddComponent<FoodShape>();
+		shape.categoryBits = 1 << (int)Box2DCollisionLayers.container;
+		List<Vector2> tris = new List<Vector2>();
+		for (int i = 0; i < 16; i++)
+		{
+			Vector2 a = new Vector2(Mathf.Cos(i * Mathf.PI / 8), Mathf.Sin(i * Mathf.PI / 8));
+			Vector2 b = new Vector2(Mathf.Cos((i + 1) * Mathf.PI / 8), Mathf.Sin((i + 1) * Mathf.PI / 8));
+			tris.AddRange(new Vector2[] { a * inner, b * inner, b * outer, a * inner, b * outer, a * outer });
+		}
+		shape.shapeTriangles = tris.ToArray();
+		return body;
+	}
+
+	/// <summary>A flat square grid of (n+1)² vertices in the xz plane, cell wide, facing up: water or oil.</summary>
+	public static Mesh Grid(int n, float cell)
+	{
+		Vector3[] v = new Vector3[(n + 1) * (n + 1)];
+		Vector3[] normals = new Vector3[v.Length];
+		int[] tris = new int[n * n * 6];
+		for (int i = 0; i < v.Length; i++)
+		{
+			v[i] = new Vector3((i % (n + 1) - n * 0.5f) * cell, 0, (i / (n + 1) - n * 0.5f) * cell);
+			normals[i] = Vector3.up;
+		}
+		for (int q = 0; q < n * n; q++)
+		{
+			int i = q / n * (n + 1) + q % n;
+			new int[] { i, i + n + 1, i + 1, i + 1, i + n + 1, i + n + 2 }.CopyTo(tris, q * 6);
+		}
+		Mesh mesh = new Mesh();
+		mesh.vertices = v;
+		mesh.normals = normals;
+		mesh.triangles = tris;
+		return mesh;
 	}
 }

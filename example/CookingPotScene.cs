@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +24,7 @@ public static class CookingPotScene
 		boiler.SpeedForMaxRotation = 15f;
 		boiler.CollisionRotationPivot = Art.Quad("PotBody", pot.transform, new Vector3(0, 0, 0.5f), Vector3.one * (PanRadius * 2 + 1), false).transform;
 		boiler.ComponentToAttach = Art.Prefab("Attachment").AddComponent<AttachableComponent>();
-		boiler.wallBody = Wall(pot.transform);
+		boiler.wallBody = Art.Wall("PotWall", pot.transform, PanRadius, PanRadius + 0.5f);
 		boiler.BoilParticles = new ParticleSystem[] { Art.Particles("BottomBubbles", pot.transform, new Vector3(0, 0, 0.4f)) };
 		boiler.BoilParticles[0].emissionRate = 20f;
 		boiler.TopBoilParticles = new ParticleSystem[] { Art.Particles("TopBubbles", pot.transform, new Vector3(0, 0, -0.2f)) };
@@ -35,7 +34,7 @@ public static class CookingPotScene
 		// The grid lies in its xz plane; turned so its waves rise toward the camera.
 		GameObject water = Art.Object("Water", pot.transform, Vector3.zero);
 		water.transform.rotation = Quaternion.Euler(-90, 0, 0);
-		water.AddComponent<MeshFilter>().mesh = Grid(6, PanRadius / 3);
+		water.AddComponent<MeshFilter>().mesh = Art.Grid(6, PanRadius / 3);
 		boiler.Water = water.AddComponent<MeshRenderer>();
 		boiler.Water.material = Art.Blank();
 		BoilWater boilWater = boiler.BoilWater = water.AddComponent<BoilWater>();
@@ -53,50 +52,5 @@ public static class CookingPotScene
 
 		GameObject heat = Art.Quad("Heat", pot.transform, new Vector3(0, 0, 1), Vector3.one * PanRadius * 2, false);
 		heat.AddComponent<AnimateHeatBoiler>().ScaleCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
-	}
-
-	/// <summary>A static body whose fixtures ring the pot, on the container layer.</summary>
-	static B2DBody Wall(Transform parent)
-	{
-		GameObject wall = Art.Object("PotWall", parent, Vector3.zero);
-		wall.SetActive(false);
-		B2DBody body = wall.AddComponent<B2DBody>();
-		body.isStatic = true;
-		FoodShape shape = wall.AddComponent<FoodShape>();
-		shape.categoryBits = 1 << (int)Box2DCollisionLayers.container;
-		List<Vector2> tris = new List<Vector2>();
-		for (int i = 0; i < 16; i++)
-		{
-			float a = i * Mathf.PI / 8, b = a + Mathf.PI / 8;
-			Vector2 da = new Vector2(Mathf.Cos(a), Mathf.Sin(a)), db = new Vector2(Mathf.Cos(b), Mathf.Sin(b));
-			tris.AddRange(new Vector2[] { da * PanRadius, db * PanRadius, db * (PanRadius + 0.5f), da * PanRadius, db * (PanRadius + 0.5f), da * (PanRadius + 0.5f) });
-		}
-		shape.shapeTriangles = tris.ToArray();
-		wall.SetActive(true);
-		return body;
-	}
-
-	/// <summary>A square grid of (n+1)² vertices in the xz plane, cell wide, facing up.</summary>
-	static Mesh Grid(int n, float cell)
-	{
-		Vector3[] v = new Vector3[(n + 1) * (n + 1)];
-		Vector3[] normals = new Vector3[v.Length];
-		int[] tris = new int[n * n * 6];
-		for (int i = 0; i < v.Length; i++)
-		{
-			v[i] = new Vector3((i % (n + 1) - n * 0.5f) * cell, 0, (i / (n + 1) - n * 0.5f) * cell);
-			normals[i] = Vector3.up;
-		}
-		for (int q = 0; q < n * n; q++)
-		{
-			int i = q / n * (n + 1) + q % n;
-			int[] quad = { i, i + n + 1, i + 1, i + 1, i + n + 1, i + n + 2 };
-			quad.CopyTo(tris, q * 6);
-		}
-		Mesh mesh = new Mesh();
-		mesh.vertices = v;
-		mesh.normals = normals;
-		mesh.triangles = tris;
-		return mesh;
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -26,7 +25,7 @@ public static class DeepFryerScene
 		fryer.basketAirRotationFriction = 6f;
 		fryer.Smoke = Art.Particles("Smoke", root.transform, new Vector3(0, 1, 0));
 		fryer.Smoke.playOnAwake = false;
-		Wall(root.transform);
+		Art.Wall("Wall", root.transform, PanRadius, PanRadius + 0.4f);
 
 		// The basket is tapped by its handle, off to the side where the food is not.
 		GameObject basket = Art.Quad("Basket", root.transform, new Vector3(-2.9f, 0.8f, 0.5f), new Vector3(1.2f, 0.4f, 1), true);
@@ -34,7 +33,7 @@ public static class DeepFryerScene
 		Art.Quad("BasketNet", basket.transform, new Vector3(2.4f, -3.3f, 0), new Vector3(3.7f, 7.5f, 1), false);
 
 		GameObject oil = Art.Object("Oil", root.transform, new Vector3(0, -1, 1));
-		oil.AddComponent<MeshFilter>().mesh = Grid(8, 0.5f);
+		oil.AddComponent<MeshFilter>().mesh = Art.Grid(8, 0.5f);
 		oil.AddComponent<MeshRenderer>().material = Art.Blank();
 		FryerOil fryerOil = oil.AddComponent<FryerOil>();
 		fryerOil.BaseColor = new Color(0.9f, 0.7f, 0.2f);
@@ -44,56 +43,5 @@ public static class DeepFryerScene
 
 		Art.Quad("Meter", root.transform, new Vector3(3.5f, 2, 0), new Vector3(0.6f, 0.1f, 1), false).AddComponent<DeepFryerMeter>();
 		Art.Quad("Heater", root.transform, new Vector3(0, -2.2f, 0.8f), new Vector3(4, 0.2f, 1), false).AddComponent<DeepFryerHeater>();
-	}
-
-	/// <summary>A static body whose fixtures ring the pan, on the container layer.</summary>
-	static void Wall(Transform parent)
-	{
-		GameObject wall = Art.Object("Wall", parent, Vector3.zero);
-		wall.SetActive(false);
-		wall.AddComponent<B2DBody>().isStatic = true;
-		FoodShape shape = wall.AddComponent<FoodShape>();
-		shape.categoryBits = 1 << (int)Box2DCollisionLayers.container;
-		List<Vector2> tris = new List<Vector2>();
-		const int n = 16;
-		for (int i = 0; i < n; i++)
-		{
-			Vector2 a = Dir(i, n), b = Dir(i + 1, n);
-			tris.AddRange(new Vector2[] { a * PanRadius, b * PanRadius, b * (PanRadius + 0.4f) });
-			tris.AddRange(new Vector2[] { a * PanRadius, b * (PanRadius + 0.4f), a * (PanRadius + 0.4f) });
-		}
-		shape.shapeTriangles = tris.ToArray();
-		wall.SetActive(true);
-	}
-
-	static Vector2 Dir(int i, int n)
-	{
-		return new Vector2(Mathf.Cos(i * 2 * Mathf.PI / n), Mathf.Sin(i * 2 * Mathf.PI / n));
-	}
-
-	/// <summary>A flat square grid of (n+1)² vertices in the xz plane, cell wide, facing up.</summary>
-	static Mesh Grid(int n, float cell)
-	{
-		Vector3[] v = new Vector3[(n + 1) * (n + 1)];
-		Vector3[] normals = new Vector3[v.Length];
-		int[] tris = new int[n * n * 6];
-		for (int z = 0; z <= n; z++)
-			for (int x = 0; x <= n; x++)
-			{
-				v[z * (n + 1) + x] = new Vector3((x - n * 0.5f) * cell, 0, (z - n * 0.5f) * cell);
-				normals[z * (n + 1) + x] = Vector3.up;
-			}
-		for (int z = 0, t = 0; z < n; z++)
-			for (int x = 0; x < n; x++, t += 6)
-			{
-				int i = z * (n + 1) + x;
-				tris[t] = i; tris[t + 1] = i + n + 1; tris[t + 2] = i + 1;
-				tris[t + 3] = i + 1; tris[t + 4] = i + n + 1; tris[t + 5] = i + n + 2;
-			}
-		Mesh mesh = new Mesh();
-		mesh.vertices = v;
-		mesh.normals = normals;
-		mesh.triangles = tris;
-		return mesh;
 	}
 }

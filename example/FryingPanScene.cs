@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -37,7 +36,10 @@ public static class FryingPanScene
 		controller.MinSpeedForFeedback = 5;
 		controller.SpeedForMaxRotation = 30;
 		controller.MaxRotationOnCollision = 5;
-		controller.wallBody = Wall(pan);
+		// The stand-in world does not push bodies apart, so food goes through the wall; the ring
+		// reaches past the view, so food that left the pan stays in it long enough to count as stuck
+		// and returns to the tray.
+		controller.wallBody = Art.Wall("PanWall", pan, PanRadius, Outer);
 		controller.ComponentToAttach = Art.Object("Attachment", root.transform, Vector3.zero).AddComponent<AttachableComponent>();
 		controller.MovableBubbles = new PanBubbles[] { bubbles };
 
@@ -49,35 +51,5 @@ public static class FryingPanScene
 		GameObject shelf = Art.Quad("ToolShelf", root.transform, new Vector3(-6, 0.5f, 1), new Vector3(2, 1, 1), true);
 		shelf.AddComponent<ShelfController>();
 		ButterSetup.Add(root.transform);
-	}
-
-	/// <summary>
-	/// A static body whose fixtures ring the pan from PanRadius out, on the container layer's bit
-	/// (1 &lt;&lt; layer): food past the ring's inner edge is against the wall. The stand-in world does
-	/// not push bodies apart, so food goes through the wall; the ring reaches past the view, so food
-	/// that left the pan stays in it long enough to count as stuck and returns to the tray.
-	/// </summary>
-	static B2DBody Wall(Transform pan)
-	{
-		GameObject wall = Art.Object("PanWall", pan, Vector3.zero);
-		B2DBody body = wall.AddComponent<B2DBody>();
-		body.isStatic = true;
-		FoodShape shape = wall.AddComponent<FoodShape>();
-		shape.categoryBits = 1 << (int)Box2DCollisionLayers.container;
-		List<Vector2> tris = new List<Vector2>();
-		const int n = 16;
-		for (int i = 0; i < n; i++)
-		{
-			Vector2 a = Dir(i, n), b = Dir(i + 1, n);
-			tris.AddRange(new Vector2[] { a * PanRadius, b * PanRadius, b * Outer });
-			tris.AddRange(new Vector2[] { a * PanRadius, b * Outer, a * Outer });
-		}
-		shape.shapeTriangles = tris.ToArray();
-		return body;
-	}
-
-	static Vector2 Dir(int i, int n)
-	{
-		return new Vector2(Mathf.Cos(i * 2 * Mathf.PI / n), Mathf.Sin(i * 2 * Mathf.PI / n));
 	}
 }
