@@ -49,6 +49,7 @@ public static class FryingPanScene
 		sound.SoundLoopPosition = pan;
 
 		GameObject shelf = Art.Quad("ToolShelf", root.transform, new Vector3(-6, 0.5f, 1), new Vector3(2, 1, 1), true);
+		shelf.AddComponent<STColliderButton>().Priority = TouchPriority.SHELVES;
 		shelf.AddComponent<ShelfController>();
 		ButterSetup.Add(root.transform);
 	}

@@ -1,9 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A shelf of the tool that a tap slides open or closed, unless it is locked.
+/// A shelf of the tool that a tap slides open or closed, unless it is locked. Its button takes
+/// presses at TouchPriority.SHELVES.
 /// </summary>
+[RequireComponent (typeof(STColliderButton))]
 public class ShelfController : SingleBehaviour<ShelfController> {
 	public delegate void ShelfDelegate();
 	public event ShelfDelegate OnShelfOpen;
@@ -19,43 +20,27 @@ public class ShelfController : SingleBehaviour<ShelfController> {
 
 	private Transform trans;
 	private Vector3 closedPos;
-	private STTouch touch;
 
 	void Start() {
 		trans = transform;
 		closedPos = trans.localPosition;
-		SingleBehaviour<SimplyTouch>.Instance.AddTouchDelegate(OnTouch, TouchPriority.SHELVES);
+		STColliderButton button = GetComponent<STColliderButton>();
+		button.OnSTColliderButtonRelease += OnRelease;
+		button.Enable();
 	}
 
-	void OnDestroy() {
-		if(SingleBehaviour<SimplyTouch>.Instance != null)
-			SingleBehaviour<SimplyTouch>.Instance.RemoveTouchDelegate(OnTouch);
-	}
-
-	void OnTouch(List<STTouch> touches) {
-		if(touch == null) {
-			if(locked) return;
-			touch = SimplyTouch.FilterTouch(touches, STTouchState.Press, HitsShelf);
-			if(touch != null)
-				touch.Used = true;
-		} else if(touch.State == STTouchState.Release) {
-			touch = null;
-			IsClosed = !IsClosed;
-			if(IsClosed) {
-				SingleBehaviour<SimplyAudio>.Instance.PlayEffect(SingleBehaviour<GameAudioHub>.Instance.ShelfClose);
-				if(OnShelfClose != null)
-					OnShelfClose();
-			} else {
-				SingleBehaviour<SimplyAudio>.Instance.PlayEffect(SingleBehaviour<GameAudioHub>.Instance.ShelfOpen);
-				if(OnShelfOpen != null)
-					OnShelfOpen();
-			}
+	void OnRelease(STColliderButton button, STTouch touch) {
+		if(locked) return;
+		IsClosed = !IsClosed;
+		if(IsClosed) {
+			SingleBehaviour<SimplyAudio>.Instance.PlayEffect(SingleBehaviour<GameAudioHub>.Instance.ShelfClose);
+			if(OnShelfClose != null)
+				OnShelfClose();
+		} else {
+			SingleBehaviour<SimplyAudio>.Instance.PlayEffect(SingleBehaviour<GameAudioHub>.Instance.ShelfOpen);
+			if(OnShelfOpen != null)
+				OnShelfOpen();
 		}
-	}
-
-	bool HitsShelf(STTouch t) {
-		RaycastHit hit;
-		return collider.Raycast(t.ToRay(), out hit, Mathf.Infinity);
 	}
 
 	void Update() {
