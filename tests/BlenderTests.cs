@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -22,11 +21,6 @@ public class BlenderTests
 	static Vector3 HosePosition()
 	{
 		return Commands.Find("Hose").transform.position;
-	}
-
-	static AudioSource Source(string clip)
-	{
-		return Object.FindObjectsOfType<AudioSource>().First(s => s.clip != null && s.clip.name == clip);
 	}
 
 	[Fact]
@@ -54,9 +48,9 @@ public class BlenderTests
 		Play.Input("frames 60", "mouse 246 550 down");
 		Assert.True(spray.activeSelf);
 		Play.Input("mouse 246 500 move", "mouse 246 450 move");
-		float fingerMoving = Source("WaterTapDragLoop").volume;
+		float fingerMoving = Play.Source("WaterTapDragLoop").volume;
 		Play.Input("mouse 246 400 move", "frames 10");
-		Assert.True(Source("WaterTapDragLoop").volume < fingerMoving);
+		Assert.True(Play.Source("WaterTapDragLoop").volume < fingerMoving);
 		Assert.False(Play.Printed("audio stop: WaterTapDragLoop on Loop"));
 		Assert.Equal(16 / 66.51f, HosePosition().y, 2);
 		Assert.Null(Commands.Find("Hose").GetComponent<Rigidbody>());
@@ -65,9 +59,9 @@ public class BlenderTests
 
 		float pitch = Mathf.Lerp(0.9f, 1.1f, Vector3.Distance(HosePosition(), new Vector3(-4, 2.5f, 0)) / 6f);
 		Play.Input("mouse 246 400 up");
-		Assert.Equal(pitch, Source("WaterTapRelease").pitch, 3);
+		Assert.Equal(pitch, Play.Source("WaterTapRelease").pitch, 3);
 		Assert.False(spray.activeSelf);
-		Assert.False(Source("WaterTapDragLoop").isPlaying);
+		Assert.False(Play.Source("WaterTapDragLoop").isPlaying);
 		float released = HosePosition().y;
 		Transform joint = Commands.Find("HoseJoint").transform;
 		Play.Input("frames 15");

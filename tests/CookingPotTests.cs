@@ -32,14 +32,6 @@ public class CookingPotTests
 		return c;
 	}
 
-	static AudioSource Source(string clip)
-	{
-		foreach (AudioSource a in Object.FindObjectsOfType<AudioSource>())
-			if (a.clip != null && a.clip.name == clip)
-				return a;
-		return null;
-	}
-
 	static object Call(BoilerController pot, string method, object arg)
 	{
 		return typeof(BoilerController).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pot, new object[] { arg });
@@ -55,7 +47,7 @@ public class CookingPotTests
 		Assert.Equal(10f, pot.BoilParticles[0].emissionRate, 0);
 		Assert.Equal(0f, pot.TopBoilParticles[0].emissionRate, 2);
 		Assert.Equal(3f, heat.localScale.x, 0);
-		Assert.Equal(0.25f, Source("BoilingWaterLoop").volume, 1);
+		Assert.Equal(0.25f, Play.Source("BoilingWaterLoop").volume, 1);
 		float wave = 0;
 		foreach (Vector3 v in pot.Water.GetComponent<MeshFilter>().mesh.vertices)
 			wave = Mathf.Max(wave, Mathf.Abs(v.y));
@@ -64,7 +56,7 @@ public class CookingPotTests
 		Assert.Equal(1f, pot.BoillingPercentage);
 		Assert.Equal(10f, pot.TopBoilParticles[0].emissionRate, 2);
 		Assert.Equal(6f, heat.localScale.x, 2);
-		Assert.Equal(0.5f, Source("BoilingWaterLoop").volume, 2);
+		Assert.Equal(0.5f, Play.Source("BoilingWaterLoop").volume, 2);
 	}
 
 	[Fact]

@@ -25,14 +25,6 @@ public class DeepFryerTests
 		get { return SingleBehaviour<DeepFryerBasket>.Instance; }
 	}
 
-	static AudioSource Loop(string clip)
-	{
-		foreach (AudioSource s in Object.FindObjectsOfType<AudioSource>())
-			if (s.clip != null && s.clip.name == clip)
-				return s;
-		return null;
-	}
-
 	static float Cooked(FoodGameObject food)
 	{
 		float amount;
@@ -113,23 +105,23 @@ public class DeepFryerTests
 	public void TheFryerLoopFollowsHeatTheHumAlwaysPlaysAndTheSizzleNeedsFoodTheBasketDownAndHeat()
 	{
 		DeepFryerController fryer = Fryer("frames 20");
-		Assert.Equal(fryer.HeatPercent - fryer.MinimumHeat, Loop("DeepFryingLoop").volume, 5);
+		Assert.Equal(fryer.HeatPercent - fryer.MinimumHeat, Play.Source("DeepFryingLoop").volume, 5);
 		FoodGameObject food = Food("Tomato");
-		Assert.Null(Loop("DeepFryingFoodLoop"));
+		Assert.Null(Play.Source("DeepFryingFoodLoop"));
 		Play.Input("frames 60");
-		Assert.Equal(fryer.HeatPercent - 0.4f, Loop("DeepFryingFoodLoop").volume, 5);
+		Assert.Equal(fryer.HeatPercent - 0.4f, Play.Source("DeepFryingFoodLoop").volume, 5);
 		Play.Input("click Basket", "frames 1");
-		Assert.False(Loop("DeepFryingFoodLoop").isPlaying);
+		Assert.False(Play.Source("DeepFryingFoodLoop").isPlaying);
 		Play.Input("frames 30", "click Basket", "frames 1");
-		Assert.False(Loop("DeepFryingFoodLoop").isPlaying);
+		Assert.False(Play.Source("DeepFryingFoodLoop").isPlaying);
 		Play.Input("frames 15");
-		Assert.True(Loop("DeepFryingFoodLoop").isPlaying);
+		Assert.True(Play.Source("DeepFryingFoodLoop").isPlaying);
 		SingleBehaviour<FoodController>.Instance.DestroyFoodGameObject(food);
 		Play.Input("frames 1");
-		Assert.False(Loop("DeepFryingFoodLoop").isPlaying);
+		Assert.False(Play.Source("DeepFryingFoodLoop").isPlaying);
 		Play.Input("click Basket", "frames 400");
 		Assert.True(Play.Printed("audio stop: DeepFryingLoop on Loop"));
-		Assert.True(Loop("ElectricalHuming").isPlaying);
+		Assert.True(Play.Source("ElectricalHuming").isPlaying);
 	}
 
 	[Fact]

@@ -33,4 +33,13 @@ public static class Play
 	{
 		return Lines.Contains(line);
 	}
+
+	/// <summary>The audio source now holding that clip, or null.</summary>
+	public static AudioSource Source(string clip)
+	{
+		foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
+			if (source.clip != null && source.clip.name == clip)
+				return source;
+		return null;
+	}
 }
