@@ -20,6 +20,21 @@ public static class Commands
 		string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#"))
 			return true;
+		try
+		{
+			if (!Run(line, w))
+				return false;
+		}
+		catch (Exception e)
+		{
+			// As the stand-in logs a script's exception; the run goes on.
+			EngineHost.Print("exception: " + e.GetType().Name + ": " + e.Message + " in " + line.Trim());
+		}
+		return !EngineHost.QuitRequested;
+	}
+
+	static bool Run(string line, string[] w)
+	{
 		switch (w[0])
 		{
 		case "frames":
@@ -54,7 +69,7 @@ public static class Commands
 			EngineHost.Print("unknown line: " + line);
 			break;
 		}
-		return !EngineHost.QuitRequested;
+		return true;
 	}
 
 	static float F(string s)
@@ -137,12 +152,25 @@ public static class Commands
 		return fgo;
 	}
 
-	/// <summary>Prints the object's place and each of its components' public fields and properties.</summary>
+	/// <summary>Prints the place of each object of that name and its components' public fields and properties.</summary>
 	public static void Show(string name)
 	{
-		GameObject go = Find(name);
-		if (go == null)
-			return;
+		bool found = false;
+		foreach (Transform each in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			if (each.name == name)
+			{
+				Show(each.gameObject);
+				found = true;
+			}
+		}
+		if (!found)
+			EngineHost.Print("no object named " + name);
+	}
+
+	static void Show(GameObject go)
+	{
+		string name = go.name;
 		Transform t = go.transform;
 		EngineHost.Print(string.Format("{0}: position {1} rotation {2} scale {3}", name, t.position, t.eulerAngles, t.localScale));
 		foreach (Component c in go.GetComponents<Component>())
@@ -169,6 +197,13 @@ public static class Commands
 
 	static string Format(object value)
 	{
+		// A material as drawn; a renderer's shows through sharedMaterial, as reading material makes a copy.
+		Material material = value as Material;
+		if (material)
+			return string.Format("{0} (color {1} queue {2} texture {3})", material.name, material.color, material.renderQueue, Format(material.mainTexture)).TrimStart();
+		FoodInstance food = value as FoodInstance;
+		if (food != null)
+			return string.Format("{0} (cooked {1} tastes {2})", food.OriginBlueprint.name, Format(food.Cooked), Format(food.SpiceTastes));
 		if (value is UnityEngine.Object)
 			return (UnityEngine.Object)value ? ((UnityEngine.Object)value).name : "null";
 		if (value == null)
