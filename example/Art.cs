@@ -76,7 +76,7 @@ public static class Art
 
 	/// <summary>
 	/// Every ParticleEffect field of the hub gets a prefab: an emitter with one child emitter, named after the field,
-	/// that plays only when fired.
+	/// that plays only when fired. The one-shots, which the game plays and never stops, do not loop.
 	/// </summary>
 	public static void Effects(ParticleHub hub)
 	{
@@ -86,6 +86,11 @@ public static class Art
 				continue;
 			ParticleSystem ps = Prefab(field.Name).AddComponent<ParticleSystem>();
 			ps.playOnAwake = false;
+			if (field.Name == "BoilingRipple")
+			{
+				ps.loop = false;
+				ps.duration = 0.5f;
+			}
 			Particles(field.Name + "Child", ps.transform, Vector3.zero).playOnAwake = false;
 			field.SetValue(hub, ps.gameObject.AddComponent<ParticleEffect>());
 		}

@@ -13,6 +13,9 @@ public static class LoadingScene
 		LoaderParticles loader = pepper.AddComponent<LoaderParticles>();
 		loader.pepperPS = Art.Particles("Pepper", pepper.transform, Vector3.zero);
 		loader.pepperPS.playOnAwake = false;
+		// One shake's worth: the game plays it and never stops it.
+		loader.pepperPS.loop = false;
+		loader.pepperPS.duration = 0.5f;
 		// The loader's clip shakes the pepper at its start.
 		AnimationClip shake = new AnimationClip();
 		shake.name = "PepperShake";

@@ -1,5 +1,6 @@
-// Stand-in for Unity's ParticleSystem (UnityEngine): counts live particles, emits by rate while playing, and sends the
-// system's object OnParticleCollision when emitted particles meet the first collider straight ahead of it.
+// Stand-in for Unity's ParticleSystem (UnityEngine): counts live particles, emits by rate while playing (with loop off,
+// for duration seconds from Play, then playing lasts till the particles run out), and sends the system's object
+// OnParticleCollision when emitted particles meet the first collider straight ahead of it.
 using System;
 using System.Collections.Generic;
 
@@ -19,10 +20,14 @@ namespace UnityEngine {
 		public float startLifetime = 5f;
 		public int maxParticles = 1000;
 		public bool playOnAwake = true;
+		public bool loop = true;
+		public float duration = 5f;
 
 		[NonSerialized] bool playing;
 		[NonSerialized] bool started;
 		[NonSerialized] float emitDue;
+		// Playback time since Play.
+		[NonSerialized] float playTime;
 		// Time left to each live particle.
 		[NonSerialized] List<float> particles = new List<float>();
 		// The collisions of the last emitted batch.
@@ -42,6 +47,7 @@ namespace UnityEngine {
 
 		public void Play() {
 			started = true;
+			playTime = 0f;
 			if (playing)
 				return;
 			playing = true;
@@ -104,6 +110,12 @@ namespace UnityEngine {
 			}
 			if (!playing)
 				return;
+			// Past its duration a system that does not loop emits no more, and stops once its particles are gone.
+			if (!loop && playTime >= duration) {
+				playing = particles.Count > 0;
+				return;
+			}
+			playTime += dt;
 			emitDue += emissionRate * dt;
 			int n = (int)emitDue;
 			emitDue -= n;
