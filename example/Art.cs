@@ -112,12 +112,19 @@ public static class Art
 		return Object(name, holder.transform, Vector3.zero);
 	}
 
-	/// <summary>
-	/// A static body whose fixtures ring a pan from the inner to the outer radius, on the container
-	/// layer's bit (1 &lt;&lt; layer) against which the tools tell wall hits.
-	/// </summary>
-	public static B2DBody Wall(string name, Transform parent, float inner, float outer)
+	/// <summary>The tool scene's physics world, with the gravity of its view.</summary>
+	public static void World(Transform root, Vector2 gravity)
 	{
+		Object("Physics", root, Vector3.zero).AddComponent<B2DWorld>().gravity = gravity;
+	}
+
+	/// <summary>
+	/// A static body whose fixtures ring a pan at its rim, one unit thick, on the container layer's bit
+	/// (1 &lt;&lt; layer) against which the tools tell wall hits.
+	/// </summary>
+	public static B2DBody Wall(string name, Transform parent, float radius)
+	{
+		float inner = radius, outer = radius + 1;
 		GameObject wall = Object(name, parent, Vector3.zero);
 		B2DBody body = wall.AddComponent<B2DBody>();
 		body.isStatic = true;
@@ -132,6 +139,13 @@ public static class Art
 		}
 		shape.shapeTriangles = tris.ToArray();
 		return body;
+	}
+
+	/// <summary>Two triangles filling a rectangle about the origin, for a shape's fixtures.</summary>
+	public static Vector2[] Box(float halfWidth, float halfHeight)
+	{
+		Vector2 a = new Vector2(-halfWidth, -halfHeight), b = new Vector2(halfWidth, -halfHeight), c = new Vector2(halfWidth, halfHeight), d = new Vector2(-halfWidth, halfHeight);
+		return new Vector2[] { a, b, c, a, c, d };
 	}
 
 	/// <summary>A flat square grid of (n+1)² vertices in the xz plane, cell wide, facing up: water or oil.</summary>

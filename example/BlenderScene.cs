@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the blender tool scene: the juicer with its button, scanner and stream into the
-/// glass, and the water hose hanging from its tap above the glass. Food comes in at the root and
-/// falls through the scanner's sweep (from x 4 leftwards, y -2.5 to 0.5).
+/// Stands in for the blender tool scene, seen from the side: its physics world with gravity down, the
+/// juicer with its button, scanner and stream into the glass, and the water hose hanging from its tap
+/// above the glass. Food comes in at the root and falls into the scanner's sweep (from x 4 leftwards,
+/// y -2.5 to 0.5), onto a static floor at its bottom.
 /// </summary>
 public static class BlenderScene
 {
@@ -12,6 +13,7 @@ public static class BlenderScene
 		GameObject root = Art.Object("Blender", null, Vector3.zero);
 		ToolRootController trc = root.AddComponent<ToolRootController>();
 		trc.ToolType = ToolType.Blender;
+		Art.World(root.transform, new Vector2(0, -9.81f));
 		// Spice items turn their emitters straight down, so they pour into the glass held above it.
 		trc.TrayItemAngleOffset = 90;
 
@@ -24,6 +26,9 @@ public static class BlenderScene
 		JuicerController juicer = button.AddComponent<JuicerController>();
 		juicer.MixLimit = Art.Object("MixLimit", root.transform, new Vector3(0, 0.5f, 0)).transform;
 		Art.Object("FoodScaner", root.transform, new Vector3(4, -1, 0)).AddComponent<FoodScaner>();
+		GameObject floor = Art.Object("Floor", root.transform, new Vector3(0.5f, -2.5f, 0));
+		floor.AddComponent<B2DBody>().isStatic = true;
+		floor.AddComponent<FoodShape>().shapeTriangles = Art.Box(3.5f, 0.2f);
 		GameObject stream = Art.Quad("LiquidStream", root.transform, new Vector3(-4, 0, 0), new Vector3(0.2f, 2, 1), false);
 		stream.AddComponent<LiquidStream>().Liquid = liquid;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The butter in the frying-pan scene, with its helpers: the body dragged in the plane z = 0, its
+/// The butter in the frying-pan scene, with its helpers: the square body dragged in the plane z = 0, its
 /// look and trail (under a holder turned so that local (-x, 0.5, -y) lies on the body at x, y),
 /// the burn colour and the heat.
 /// </summary>
@@ -15,7 +15,7 @@ public static class ButterSetup
 
 		GameObject body = Art.Object("Butter", pan, new Vector3(1, 0.5f, 0));
 		body.AddComponent<B2DBody>();
-		body.AddComponent<B2DShape>();
+		body.AddComponent<FoodShape>().shapeTriangles = Art.Box(0.5f, 0.5f);
 		Butter butter = body.AddComponent<Butter>();
 		butter.ButterMeltDuration = 10;
 		butter.MeltingCurve = AnimationCurve.EaseInOut(0, 1, 1, 0);

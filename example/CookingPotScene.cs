@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the cooking-pot tool scene: the boiler with its wall body ringing the pot, the
-/// water grid that warms up and takes the food's colour, the bottom and top boil particles, a
-/// swirling bubble group and the burner's glow.
+/// Stands in for the cooking-pot tool scene, seen from above: its physics world without gravity, the
+/// boiler with its wall body ringing the pot, the water grid that warms up and takes the food's
+/// colour, the bottom and top boil particles, a swirling bubble group and the burner's glow.
 /// </summary>
 public static class CookingPotScene
 {
@@ -14,6 +14,7 @@ public static class CookingPotScene
 		GameObject root = Art.Object("CookingPot", null, Vector3.zero);
 		ToolRootController trc = root.AddComponent<ToolRootController>();
 		trc.ToolType = ToolType.CookingPot;
+		Art.World(root.transform, Vector2.zero);
 		trc.AllowFoodInnerCollision = true;
 
 		GameObject pot = Art.Object("Pot", root.transform, Vector3.zero);
@@ -24,7 +25,7 @@ public static class CookingPotScene
 		boiler.SpeedForMaxRotation = 15f;
 		boiler.CollisionRotationPivot = Art.Quad("PotBody", pot.transform, new Vector3(0, 0, 0.5f), Vector3.one * (PanRadius * 2 + 1), false).transform;
 		boiler.ComponentToAttach = Art.Prefab("Attachment").AddComponent<AttachableComponent>();
-		boiler.wallBody = Art.Wall("PotWall", pot.transform, PanRadius, PanRadius + 0.5f);
+		boiler.wallBody = Art.Wall("PotWall", pot.transform, PanRadius);
 		boiler.BoilParticles = new ParticleSystem[] { Art.Particles("BottomBubbles", pot.transform, new Vector3(0, 0, 0.4f)) };
 		boiler.BoilParticles[0].emissionRate = 20f;
 		boiler.TopBoilParticles = new ParticleSystem[] { Art.Particles("TopBubbles", pot.transform, new Vector3(0, 0, -0.2f)) };

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the deep-fryer tool scene: the fryer with its heat curve and smoke, a wall body
-/// ringing the pan, the basket to tap, the oil surface, the heat meter and the heater.
+/// Stands in for the deep-fryer tool scene, seen from above: its physics world without gravity, the
+/// fryer with its heat curve and smoke, a wall body ringing the pan, the basket to tap, the oil
+/// surface, the heat meter and the heater.
 /// </summary>
 public static class DeepFryerScene
 {
@@ -13,6 +14,7 @@ public static class DeepFryerScene
 		GameObject root = Art.Object("DeepFryer", null, Vector3.zero);
 		ToolRootController trc = root.AddComponent<ToolRootController>();
 		trc.ToolType = ToolType.DeepFrier;
+		Art.World(root.transform, Vector2.zero);
 		trc.AllowFoodInnerCollision = true;
 
 		DeepFryerController fryer = root.AddComponent<DeepFryerController>();
@@ -25,7 +27,7 @@ public static class DeepFryerScene
 		fryer.basketAirRotationFriction = 6f;
 		fryer.Smoke = Art.Particles("Smoke", root.transform, new Vector3(0, 1, 0));
 		fryer.Smoke.playOnAwake = false;
-		Art.Wall("Wall", root.transform, PanRadius, PanRadius + 0.4f);
+		Art.Wall("Wall", root.transform, PanRadius);
 
 		// The basket is tapped by its handle, off to the side where the food is not.
 		GameObject basket = Art.Quad("Basket", root.transform, new Vector3(-2.9f, 0.8f, 0.5f), new Vector3(1.2f, 0.4f, 1), true);

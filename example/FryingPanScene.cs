@@ -1,20 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the frying-pan tool scene, seen from the front: the pan's centre, a static wall
-/// body ringing it on the container layer, the pan art wobbling on its pivot with the bubbles, the
-/// frying sounds and the warm-up blend, and a tool shelf.
+/// Stands in for the frying-pan tool scene, seen from above: its physics world without gravity, the
+/// pan's centre, a static wall body ringing it on the container layer, the pan art wobbling on its
+/// pivot with the bubbles, the frying sounds and the warm-up blend, and a tool shelf.
 /// </summary>
 public static class FryingPanScene
 {
 	public const float PanRadius = 2.5f;
-	const float Outer = PanRadius + 6;
 
 	public static void Build()
 	{
 		GameObject root = Art.Object("FryingPan", null, Vector3.zero);
 		ToolRootController trc = root.AddComponent<ToolRootController>();
 		trc.ToolType = ToolType.FryingPan;
+		Art.World(root.transform, Vector2.zero);
 		trc.AllowFoodInnerCollision = true;
 		// Spice items poured over the pan tilt forward and hang in front of the food.
 		trc.TrayItemAngleOffset = 30;
@@ -36,10 +36,7 @@ public static class FryingPanScene
 		controller.MinSpeedForFeedback = 5;
 		controller.SpeedForMaxRotation = 30;
 		controller.MaxRotationOnCollision = 5;
-		// The stand-in world does not push bodies apart, so food goes through the wall; the ring
-		// reaches past the view, so food that left the pan stays in it long enough to count as stuck
-		// and returns to the tray.
-		controller.wallBody = Art.Wall("PanWall", pan, PanRadius, Outer);
+		controller.wallBody = Art.Wall("PanWall", pan, PanRadius);
 		controller.ComponentToAttach = Art.Object("Attachment", root.transform, Vector3.zero).AddComponent<AttachableComponent>();
 		controller.MovableBubbles = new PanBubbles[] { bubbles };
 

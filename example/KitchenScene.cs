@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the kitchen scene: the camera, GUI, tray, food and physics services, and the tool
-/// loader that starts the character view.
+/// Stands in for the kitchen scene: the camera, GUI, tray and food services, and the tool loader that starts the character view.
 /// </summary>
 public static class KitchenScene
 {
@@ -31,7 +30,6 @@ public static class KitchenScene
 		Tray();
 		Food();
 		Art.Object("Limiter", null, Vector3.zero).AddComponent<SimplyLimiter>();
-		Art.Object("Physics", null, Vector3.zero).AddComponent<B2DWorld>();
 		GameObject tools = Art.Object("Tools", null, Vector3.zero);
 		ToolLoader loader = tools.AddComponent<ToolLoader>();
 		loader.CharacterViewScene = Scenes.CharacterView;

@@ -32,11 +32,11 @@ public class ButterTests
 	}
 
 	[Fact]
-	public void PressNearTheButterDragsItWithoutGravityWhileThePanBubblesHold()
+	public void PressNearTheButterDragsItWhileThePanBubblesHold()
 	{
 		Butter butter = Pan();
 		PanBubbles bubbles = Object.FindObjectOfType<PanBubbles>();
-		Vector3 target = butter.transform.position + new Vector3(2, 1, 0);
+		Vector3 target = butter.transform.position + new Vector3(-2, 0.5f, 0);
 		Mouse(butter.transform.position + Vector3.right, "down");
 		Mouse(target, "move");
 		Play.Input("frames 60");

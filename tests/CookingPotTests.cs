@@ -130,7 +130,7 @@ public class CookingPotTests
 	public void FoodHittingTheWallHeadOnSoundsAndSplashesAtTheWallInWaterColour()
 	{
 		BoilerController pot = Pot();
-		Play.Input("food Egg", "frames 50");
+		Play.Throw(Commands.Food("Egg"), Vector3.zero, new Vector2(0, -20), 50);
 		Assert.True(Play.Printed("audio play: FoodHitsPot on Effect"));
 		ParticleSystem splash = Commands.Find("BoilingOverfillSplash(Clone)").particleSystem;
 		Assert.True(splash.particleCount > 0);
@@ -147,7 +147,7 @@ public class CookingPotTests
 		GameAudioHub hub = SingleBehaviour<GameAudioHub>.Instance;
 		hub.BoilingWaterLoop.BaseVolume = 0.3f;
 		hub.WaterSplash.BaseVolume = 0.4f;
-		Play.Input("food Egg", "frames 90");
+		Play.Throw(Commands.Food("Egg"), Vector3.zero, new Vector2(0, -20), 90);
 		ParticleSystem splash = Commands.Find("BoilingOverfillSplash(Clone)").particleSystem;
 		Assert.True(splash.particleCount > 0);
 		Play.Input("tool FryingPan", "frames 3");

@@ -37,12 +37,25 @@ public class FryingPanTests
 		return Tray.Plates.SelectMany(p => p.TrayFoods).ToArray();
 	}
 
-	static void Throw(FoodGameObject food, Vector3 at, Vector2 v, int frames)
+	/// <summary>
+	/// Finger id takes the food, put first at (-1.2, y) away from the butter, and holds it in the wall on
+	/// the pan's left (the food rides liftOffset above the finger).
+	/// </summary>
+	static void HoldInWall(int id, FoodGameObject food, float y)
 	{
-		food.trans.position = at;
-		B2D.SetGravityScale(food.body.body, 0);
-		B2D.SetLinearVelocity(food.body.body, v);
-		Play.Input("frames " + frames);
+		food.trans.position = new Vector3(-1.2f, y, 0);
+		At(id, food.trans.position, "began");
+		At(id, new Vector3(-2.6f, y - 1, 0), "moved");
+	}
+
+	/// <summary>Each food held in the wall by a finger of its own until the stuck rule sends it to the tray.</summary>
+	static void ToTray(params FoodGameObject[] foods)
+	{
+		for (int i = 0; i < foods.Length; i++)
+			HoldInWall(i + 1, foods[i], -2.1f + 1.1f * i);
+		Play.Input("frames 660");
+		for (int i = 0; i < foods.Length; i++)
+			At(i + 1, Vector3.zero, "ended");
 	}
 
 	static float Tilt(FryingPanController pan)
@@ -85,10 +98,11 @@ public class FryingPanTests
 	}
 
 	[Fact]
-	public void WallHitSoundsAndWobblesThePanWhichSpringsBack()
+	public void WallHitSoundsAndWobblesThePanWhichSpringsBackAndHoldsTheFoodIn()
 	{
 		FryingPanController pan = Pan();
-		Play.Input("frames 30", "food Tomato");
+		Play.Input("frames 30");
+		FoodGameObject food = Commands.Food("Tomato");
 		float most = 0;
 		for (int i = 0; i < 30; i++)
 		{
@@ -99,6 +113,9 @@ public class FryingPanTests
 		Assert.True(most > 0.2f);
 		Play.Input("frames 120");
 		Assert.True(Tilt(pan) < 0.05f);
+		Play.Input("frames 1080");
+		Assert.True(Vector2.Distance(food.GetCenterInWorld(), pan.PanTransform.position) < pan.PanRadius);
+		Assert.Empty(OnTray());
 	}
 
 	[Fact]
@@ -106,18 +123,19 @@ public class FryingPanTests
 	{
 		FryingPanController pan = Pan();
 		FoodGameObject food = Commands.Food("Tomato");
-		Throw(food, new Vector3(0, -2.7f, 0), new Vector2(25, 0), 15);
+		Play.Throw(food, new Vector3(0, -2.7f, 0), new Vector2(25, 0), 15);
 		Assert.False(Sound("FoodHitsPan"));
-		Throw(food, pan.PanTransform.position, Vector2.zero, 15);
-		Throw(food, new Vector3(0.5f, -1, 0), new Vector2(25, 0), 15);
+		Play.Throw(food, pan.PanTransform.position, Vector2.zero, 15);
+		Play.Throw(food, new Vector3(0.5f, -1, 0), new Vector2(25, 0), 15);
 		Assert.True(Sound("FoodHitsPan"));
 	}
 
 	[Fact]
-	public void FoodStuckInTheWallGoesToTheTrayAfterItsTime()
+	public void FoodHeldInTheWallGoesToTheTrayAfterItsTime()
 	{
 		Pan();
 		FoodGameObject food = Commands.Food("Tomato");
+		HoldInWall(1, food, -1);
 		Play.Input("frames 560");
 		Assert.False(food == null);
 		Play.Input("frames 100");
@@ -130,9 +148,11 @@ public class FryingPanTests
 	{
 		FryingPanController pan = Pan();
 		FoodGameObject food = Commands.Food("Tomato");
-		Throw(food, new Vector3(0, -3.1f, 0), Vector2.zero, 14);
+		HoldInWall(1, food, -1);
+		Play.Input("frames 23");
+		At(1, Vector3.zero, "ended");
 		Assert.Equal(2, food.stuckTimes);
-		Throw(food, pan.PanTransform.position, Vector2.zero, 660);
+		Play.Throw(food, pan.PanTransform.position, Vector2.zero, 660);
 		Assert.False(food == null);
 		Assert.Empty(OnTray());
 	}
@@ -179,7 +199,7 @@ public class FryingPanTests
 	{
 		Pan();
 		FoodGameObject tomato = Commands.Food("Tomato");
-		Play.Input("frames 2");
+		Play.Throw(tomato, new Vector3(0, -0.05f, 0), Vector2.zero, 2);
 		FoodGameObject carrot = Commands.Food("Carrot");
 		Assert.True(Play.Printed("food: Carrot at (0.0, 0.5, 0.0) scale 1"));
 		Assert.Contains(tomato, carrot.GetComponent<AttachableComponent>().InitialOverlaps);
@@ -228,7 +248,8 @@ public class FryingPanTests
 	public void TrayFoodTapReturnsDragUpFollowsSidewaysScrolls()
 	{
 		Pan();
-		Play.Input("food Tomato", "food Tomato", "food Egg", "frames 720", "click TrayButton", "frames 40");
+		ToTray(Commands.Food("Tomato"), Commands.Food("Tomato"), Commands.Food("Egg"));
+		Play.Input("click TrayButton", "frames 40");
 		TrayFood[] foods = OnTray();
 		Vector3 p = foods[0].transform.position;
 		At(1, p, "began");
@@ -238,10 +259,10 @@ public class FryingPanTests
 		p = foods[1].transform.position;
 		At(2, p, "began");
 		Play.Input("frames 15");
-		At(2, p + new Vector3(0, 4, 0), "moved");
+		At(2, p + new Vector3(0, 3, 0), "moved");
 		Play.Input("frames 120");
 		Assert.True(foods[1] == null);
-		Assert.True(Vector2.Distance(Food.activeFood[1].Object.GetCenterInWorld(), p + new Vector3(0, 5, 0)) < 0.1f);
+		Assert.True(Vector2.Distance(Food.activeFood[1].Object.GetCenterInWorld(), p + new Vector3(0, 4, 0)) < 0.1f);
 		p = foods[2].transform.position;
 		At(3, p, "began");
 		At(3, p - new Vector3(3, 0, 0), "moved");
@@ -270,7 +291,8 @@ public class FryingPanTests
 	public void ShakenSaltSeasonsFoodUnderItLemonDripsAndSqueezes()
 	{
 		Pan();
-		Play.Input("food Tomato", "frames 660", "click TrayButton", "frames 40");
+		ToTray(Commands.Food("Tomato"));
+		Play.Input("click TrayButton", "frames 40");
 		At(1, OnTray()[0].transform.position, "began");
 		Play.Input("frames 15");
 		At(1, new Vector3(0, -2, 0), "moved");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using NativeBox2D;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,14 @@ public static class Play
 	public static bool Printed(string line)
 	{
 		return Lines.Contains(line);
+	}
+
+	/// <summary>The food is put at a point and thrown with a velocity; then the frames run.</summary>
+	public static void Throw(FoodGameObject food, Vector3 at, Vector2 velocity, int frames)
+	{
+		food.trans.position = at;
+		B2D.SetLinearVelocity(food.body.body, velocity);
+		Input("frames " + frames);
 	}
 
 	/// <summary>The audio source now holding that clip, or null.</summary>

@@ -1,7 +1,8 @@
 // Replacement for the native Box2D plugin's C# binding (NativeBox2D.B2D): a plain stand-in, not a solver.
-// One world (handle 1) of bodies with triangle fixtures. Gravity and mouse joints move the bodies; nothing
-// pushes them apart (no collision response). Each step the overlaps between fixtures of different bodies
-// that begin or end are told to the B2DCollisionListener components on the bodies' GameObjects.
+// One world (handle 1) of bodies with triangle fixtures. Gravity and mouse joints move the bodies. Each step
+// the overlaps between fixtures of different bodies that begin or end are told to the B2DCollisionListener
+// components on the bodies' GameObjects; then static bodies push moving ones out (the least collision
+// response: no solver, friction or turning, and moving bodies pass through each other).
 // Handles are ids into the tables below (1 is the first entry, 0 is none), never pointers.
 using UnityEngine;
 using System;
@@ -26,6 +27,8 @@ namespace NativeBox2D
 			public bool sensor;
 			public Vector2[] local = new Vector2[3], world = new Vector2[3];
 			public Vector2 min, max;
+			// Edge k (local[k] to the next) lies inside the body when another of its triangles shares it.
+			public bool[] inner = new bool[3];
 		}
 
 		class Joint
@@ -121,9 +124,21 @@ namespace NativeBox2D
 					f.local[k] = new Vector2(right.x * v.x + right.y * v.y + right.z, up.x * v.x + up.y * v.y + up.z);
 				}
 				b.massSum += def.density * Mathf.Abs(Cross(f.local[1] - f.local[0], f.local[2] - f.local[0])) * 0.5f;
+				for (int g = b.firstFixture; g != 0; g = F(g).next) Share(f, F(g));
 				b.firstFixture = (int)Add(fixtureTable, f);
 			}
 			fixtures = triangles;
+		}
+
+		// Marks the edges that triangles f and g of one body share as inside it.
+		static void Share(Fixture f, Fixture g)
+		{
+			for (int k = 0; k < 3; k++) {
+				for (int m = 0; m < 3; m++) {
+					Vector2 a = f.local[k], b = f.local[(k + 1) % 3], c = g.local[m], d = g.local[(m + 1) % 3];
+					if (((a - d).sqrMagnitude < 1e-8f && (b - c).sqrMagnitude < 1e-8f) || ((a - c).sqrMagnitude < 1e-8f && (b - d).sqrMagnitude < 1e-8f)) f.inner[k] = g.inner[m] = true;
+				}
+			}
 		}
 
 		public static IntPtr GetFixtureList(IntPtr body) { return new IntPtr(B(body).firstFixture); }
@@ -224,6 +239,43 @@ namespace NativeBox2D
 			touching = now;
 			foreach (long pair in ended) Report(pair, false);
 			foreach (long pair in begun) Report(pair, true);
+			Separate();
+		}
+
+		// A moving body overlapping fixtures of a static body (neither a sensor, passing the filter) is moved out
+		// along the shortest way that the overlapping pairs give, and the part of its velocity that goes into them
+		// is turned back with a small restitution. A free body is moved all the way out, to a thin skin off the
+		// fixtures, as Box2D's continuous collision stops it where it hits; a body that a mouse joint forces in is
+		// moved a share of the depth each step, as Box2D's position correction does, so it overlaps for a while.
+		const float Correction = 0.5f, Restitution = 0.2f, Skin = 0.01f;
+
+		static void Separate()
+		{
+			for (int i = 0; i < bodies.Count; i++) {
+				Body b = bodies[i];
+				if (!Moves(b)) continue;
+				bool held = joints.Exists(j => j != null && j.body == i + 1);
+				foreach (Body wall in bodies) {
+					if (wall == null || !wall.isStatic || !wall.active || !Boxes(b.min, b.max, wall.min, wall.max)) continue;
+					float deepest = 0f;
+					Vector2 push = Vector2.zero;
+					for (int fa = b.firstFixture; fa != 0; fa = F(fa).next) {
+						for (int fb = wall.firstFixture; fb != 0; fb = F(fb).next) {
+							Fixture x = F(fa), y = F(fb);
+							Vector2 p, q, n;
+							float depth;
+							if (x.sensor || y.sensor || !Filter(x, y) || !Boxes(x.min, x.max, y.min, y.max) || !Overlap(x.world, y.world, out p, out q) || !Depth(x.world, y, out depth, out n)) continue;
+							deepest = Mathf.Max(deepest, depth);
+							push += n * depth;
+						}
+					}
+					if (deepest == 0f) continue;
+					Vector2 normal = push.normalized;
+					b.position += normal * (held ? deepest * Correction : deepest + Skin);
+					float into = Vector2.Dot(b.velocity, normal);
+					if (into < 0f) b.velocity -= normal * (into * (1f + Restitution));
+				}
+			}
 		}
 
 		// Box2D's contact filter.
@@ -330,6 +382,38 @@ namespace NativeBox2D
 			if (!inA) pa = pb;
 			if (!inB) pb = pa;
 			return inA || inB;
+		}
+
+		// How far triangle a reaches into the static triangle b across b's outer edges (those no other triangle
+		// of its body shares): the least depth along their normals, and the normal that moves a out by it.
+		static bool Depth(Vector2[] a, Fixture b, out float depth, out Vector2 normal)
+		{
+			depth = float.MaxValue;
+			normal = Vector2.zero;
+			for (int i = 0; i < 3; i++) {
+				if (b.inner[i]) continue;
+				Vector2 edge = b.world[(i + 1) % 3] - b.world[i];
+				Vector2 axis = new Vector2(-edge.y, edge.x).normalized;
+				float minA, maxA, minB, maxB;
+				Project(a, axis, out minA, out maxA);
+				Project(b.world, axis, out minB, out maxB);
+				float up = maxB - minA, down = maxA - minB;
+				if (Mathf.Min(up, down) < depth) {
+					depth = Mathf.Min(up, down);
+					normal = up < down ? axis : -axis;
+				}
+			}
+			return depth < float.MaxValue;
+		}
+
+		static void Project(Vector2[] t, Vector2 axis, out float min, out float max)
+		{
+			min = max = Vector2.Dot(t[0], axis);
+			for (int k = 1; k < 3; k++) {
+				float d = Vector2.Dot(t[k], axis);
+				min = Mathf.Min(min, d);
+				max = Mathf.Max(max, d);
+			}
 		}
 
 		// --- queries ---
