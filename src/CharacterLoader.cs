@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Loading scene: goes on to the kitchen scene, which reads CharacterToLoad.
+/// Loading scene: keeps the character picked on the title (CharacterToLoad) and goes on to the
+/// kitchen scene.
 /// </summary>
 public class CharacterLoader : MonoBehaviour {
 	public static Character CharacterToLoad;

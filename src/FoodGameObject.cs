@@ -84,22 +84,13 @@ public class FoodGameObject : MonoBehaviour, B2DCollisionListener {
 		}
 	}
 	
-	/// <summary>
-	/// Let go over the tray, the food goes back to it.
-	/// </summary>
 	void Release() {
-		RaycastHit hit;
-		bool overTray = SingleBehaviour<TrayController>.Instance.TrayCollider.Raycast(touch.ToRay(), out hit, 1000f);
 		touch = null;
 		if(jointPtr != IntPtr.Zero) {
 			B2D.DestroyJoint(B2DWorld.Instance.World, jointPtr);
 			jointPtr = IntPtr.Zero;
 		}
 		B2D.SetGravityScale(body.body, 1f);
-		
-		if(overTray && !destroying) {
-			SingleBehaviour<TrayController>.Instance.AbsorbFood(this);
-		}
 	}
 	
 	void Update () {

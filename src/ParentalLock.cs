@@ -1,16 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// visible is true while a ParentalLock is enabled.
+/// The parental lock; visible is true while it shows.
 /// </summary>
 public class ParentalLock : MonoBehaviour {
 	public static bool visible;
-
-	void OnEnable() {
-		visible = true;
-	}
-
-	void OnDisable() {
-		visible = false;
-	}
 }

@@ -21,7 +21,6 @@ public class TrayController : SingleBehaviour<TrayController>
 	public float ScrollMax = 0f;
 	public float FullDragHoldTime = .2f;
 	public int RenderQueue = 3000;
-	public int TopRenderQueue = 3500;
 
 	Vector3 closedPosition;
 	bool open;
@@ -188,7 +187,7 @@ public class TrayController : SingleBehaviour<TrayController>
 	void LateUpdate()
 	{
 		int renderQueue = RenderQueue;
-		int topRenderQueue = TopRenderQueue;
+		int topRenderQueue = SingleBehaviour<FoodController>.Instance.TopRenderQueue;
 		foreach (TrayPlate plate in Plates)
 		{
 			foreach (TrayFood food in plate.TrayFoods)

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Animation (UnityEngine): plays its clips by name; time runs each frame and a clip that does not loop
-// stops at its end. Clip events passed are sent to the object.
+// Stand-in for Unity's Animation (UnityEngine): plays its clips by name; time runs each frame and a clip stops at its end.
+// Clip events passed are sent to the object.
 using System;
 using System.Collections.Generic;
 
@@ -93,26 +93,19 @@ namespace UnityEngine {
 					continue;
 				float from = state.time;
 				state.time += Time.deltaTime * state.speed;
-				bool loops = state.clip.wrapMode == WrapMode.Loop;
-				if (!loops && state.time >= state.length)
+				if (state.time >= state.length)
 					state.time = state.length;
-				SendEvents(state, from, loops);
-				if (!loops && state.time >= state.length)
+				SendEvents(state, from);
+				if (state.time >= state.length)
 					Stop(state);
 			}
 		}
 
-		// Sends each event whose time was passed in [from, state.time), and at the end of the clip the ones at its end; for a
-		// looping clip, once for every pass.
-		void SendEvents(AnimationState state, float from, bool loops) {
-			float to = state.time, length = state.length;
+		// Sends each event whose time was passed in [from, state.time), and at the end of the clip the ones at its end.
+		void SendEvents(AnimationState state, float from) {
+			float to = state.time;
 			foreach (AnimationEvent evt in state.clip.events) {
-				int passes;
-				if (loops && length > 0f)
-					passes = Mathf.CeilToInt((to - evt.time) / length) - Mathf.CeilToInt((from - evt.time) / length);
-				else
-					passes = from <= evt.time && (evt.time < to || to >= length) ? 1 : 0;
-				for (int i = 0; i < passes; i++)
+				if (from <= evt.time && (evt.time < to || to >= state.length))
 					SendMessage(evt.functionName);
 			}
 		}

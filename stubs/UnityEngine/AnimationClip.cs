@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public class AnimationClip : Object {
 		public float length;
-		public WrapMode wrapMode;
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public void AddEvent(AnimationEvent evt) {

@@ -3,7 +3,7 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
 
-		// A plain Collider has no shape; BoxCollider and SphereCollider give one.
+		// A plain Collider has no shape; BoxCollider gives one.
 		public virtual Bounds bounds {
 			get { return new Bounds(transform.position, Vector3.zero); }
 		}

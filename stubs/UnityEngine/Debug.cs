@@ -5,10 +5,6 @@ namespace UnityEngine {
 			EngineHost.Print("log: " + (message == null ? "Null" : message.ToString()));
 		}
 
-		public static void LogWarning(object message) {
-			Log(message);
-		}
-
 		public static void LogError(object message) {
 			Log(message);
 		}

@@ -7,7 +7,6 @@ namespace UnityEngine {
 	public sealed class GameObject : Object {
 		[NonSerialized] internal List<Component> components = new List<Component>();
 		[NonSerialized] internal bool activeSelfField = true;
-		[NonSerialized] internal bool keepOnLoad;
 		[NonSerialized] Transform transformField;
 
 		public GameObject(string name) {
@@ -123,8 +122,6 @@ namespace UnityEngine {
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		// Its scripts are disabled, then told of their end, then the whole hierarchy below turns null.
 		internal override void DestroyNow() {

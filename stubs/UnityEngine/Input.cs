@@ -22,10 +22,6 @@ namespace UnityEngine {
 			get { return (Touch[])touchList.Clone(); }
 		}
 
-		public static int touchCount {
-			get { return touchList.Length; }
-		}
-
 		public static bool GetKeyUp(KeyCode key) {
 			return keysUp.Contains(key);
 		}

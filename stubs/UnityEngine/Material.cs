@@ -56,8 +56,6 @@ namespace UnityEngine {
 		public void SetVector(int nameID, Vector4 vector) { Set(nameID, vector); }
 		public void SetVector(string propertyName, Vector4 vector) { SetVector(Shader.PropertyToID(propertyName), vector); }
 
-		public float GetFloat(int nameID) { return Get(nameID).x; }
-		public float GetFloat(string propertyName) { return GetFloat(Shader.PropertyToID(propertyName)); }
 
 		public Color GetColor(int nameID) {
 			Vector4 v = Get(nameID);

@@ -91,27 +91,11 @@ namespace UnityEngine {
 			}
 		}
 
-		// Full projective transform, divided by w.
-		public Vector3 MultiplyPoint(Vector3 v) {
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			return new Vector3(
-				(m00 * v.x + m01 * v.y + m02 * v.z + m03) / w,
-				(m10 * v.x + m11 * v.y + m12 * v.z + m13) / w,
-				(m20 * v.x + m21 * v.y + m22 * v.z + m23) / w);
-		}
-
 		public Vector3 MultiplyPoint3x4(Vector3 v) {
 			return new Vector3(
 				m00 * v.x + m01 * v.y + m02 * v.z + m03,
 				m10 * v.x + m11 * v.y + m12 * v.z + m13,
 				m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v) {
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs) {

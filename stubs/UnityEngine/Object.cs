@@ -92,13 +92,13 @@ namespace UnityEngine {
 				? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
 		}
 
-		// Fields declared in UnityEngine types are all copied; a script's only when public or [SerializeField]. Never
+		// Fields declared in UnityEngine types are all copied; a script's only when public. Never
 		// [NonSerialized] ones, nor a script's delegates.
 		static void CopyFields(object source, object target, Dictionary<Object, Object> map) {
 			for (Type t = source.GetType(); t != null && t != typeof(object); t = t.BaseType) {
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !engine && (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !engine && (!f.IsPublic || typeof(Delegate).IsAssignableFrom(f.FieldType)))
 						continue;
 					f.SetValue(target, CopyValue(f.GetValue(source), map));
 				}
@@ -140,20 +140,9 @@ namespace UnityEngine {
 				PlayerLoop.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
-		public static void DestroyImmediate(Object obj) {
-			if (!IsNull(obj))
-				obj.DestroyNow();
-		}
-
 		// A GameObject and Component override this; any other Object just turns null.
 		internal virtual void DestroyNow() {
 			destroyed = true;
-		}
-
-		public static void DontDestroyOnLoad(Object target) {
-			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
-			if (go != null)
-				go.keepOnLoad = true;
 		}
 
 		// Components on GameObjects active in the hierarchy (or such GameObjects), oldest first.

@@ -15,7 +15,6 @@ namespace UnityEngine {
 
 		public float emissionRate = 10f;
 		public Color startColor = Color.white;
-		public float startSize = 1f;
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
 		public int maxParticles = 1000;

@@ -81,7 +81,7 @@ namespace UnityEngine {
 			foreach (KeyValuePair<string, bool> load in due) {
 				if (!load.Value)
 					foreach (GameObject go in objects.ToArray())
-						if (go.transform.parent == null && !go.keepOnLoad)
+						if (go.transform.parent == null)
 							go.DestroyNow();
 				building = new List<MonoBehaviour>();
 				EngineHost.scenes[load.Key]();

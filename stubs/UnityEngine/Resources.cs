@@ -4,10 +4,6 @@ using System;
 
 namespace UnityEngine {
 	public static class Resources {
-		public static Object Load(string path) {
-			return Load(path, typeof(Object));
-		}
-
 		public static Object Load(string path, Type systemTypeInstance) {
 			if (!systemTypeInstance.IsAssignableFrom(typeof(Texture2D)))
 				return null;

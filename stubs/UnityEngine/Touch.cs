@@ -10,6 +10,5 @@ namespace UnityEngine {
 		public int fingerId { get; set; }
 		public TouchPhase phase { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 	}
 }

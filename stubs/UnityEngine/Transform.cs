@@ -108,10 +108,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public Matrix4x4 worldToLocalMatrix {
-			get { return localToWorldMatrix.inverse; }
-		}
-
 		public Vector3 TransformPoint(Vector3 position) {
 			Vector3 p = localPositionField + localRotationField * Vector3.Scale(localScaleField, position);
 			return parentField == null ? p : parentField.TransformPoint(p);
@@ -124,10 +120,6 @@ namespace UnityEngine {
 
 		public Vector3 TransformDirection(Vector3 direction) {
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction) {
-			return Quaternion.Inverse(rotation) * direction;
 		}
 
 		public void LookAt(Transform target, Vector3 worldUp) {

@@ -1,8 +1,0 @@
-// Stand-in for Unity's WrapMode (UnityEngine): what an animation does at the end of its clip.
-namespace UnityEngine {
-	public enum WrapMode {
-		Default = 0,
-		Once = 1,
-		Loop = 2
-	}
-}
