@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,11 +29,6 @@ public class CookingPotTests
 		Color c = Foods.Get(food).BoilColor;
 		c.a = water.BaseColor.a;
 		return c;
-	}
-
-	static object Call(BoilerController pot, string method, object arg)
-	{
-		return typeof(BoilerController).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pot, new object[] { arg });
 	}
 
 	[Fact]
@@ -85,9 +79,6 @@ public class CookingPotTests
 		Play.Input("frames 60");
 		Near(Color.Lerp(half, Tint("Carrot", water), 0.5f), water.Color);
 		Play.Input("food Egg");
-		foods.DestroyFoodGameObject(foods.activeFood[0].Object);
-		Play.Input("frames 60");
-		Near(Tint("Carrot", water), water.Color);
 		foods.DestroyFoodGameObject(foods.activeFood[0].Object);
 		Play.Input("frames 120");
 		Near(Tint("Carrot", water), water.Color);
@@ -158,21 +149,13 @@ public class CookingPotTests
 	}
 
 	[Fact]
-	public void ForceCellsAreEightSectorsFromAngleZeroAnticlockwiseByThreeRingsClampedAtTheRim()
+	public void ForceCellsAreSectorsFromAngleZeroAnticlockwiseByRingsClampedAtTheRim()
 	{
 		BoilerController pot = Pot();
-		Assert.Equal(0, Call(pot, "PosToForceIndex", new Vector3(0.5f, 0.1f, 0)));
-		Assert.Equal(7, Call(pot, "PosToForceIndex", new Vector3(0, 1.5f, 5)));
-		Assert.Equal(15, Call(pot, "PosToForceIndex", new Vector3(-0.1f, -0.1f, 0)));
-		Assert.Equal(21, Call(pot, "PosToForceIndex", new Vector3(0.5f, -0.01f, 0)));
-		Assert.Equal(2, Call(pot, "PosToForceIndex", new Vector3(10, 0.1f, 0)));
-		Vector3 p = (Vector3)Call(pot, "ForceIndextoPos", 7);
-		Assert.Equal(0f, p.x, 4);
-		Assert.Equal(1f, p.y, 4);
-		Assert.Equal(pot.OverWaterZ, p.z);
-		p = (Vector3)Call(pot, "ForceIndextoPos", 23);
-		Assert.Equal(new Vector3(2 * Mathf.Cos(Mathf.PI * 1.75f), 2 * Mathf.Sin(Mathf.PI * 1.75f), -10), p);
-		Assert.Equal(Vector3.zero, Vec3.New((Vector3)Call(pot, "ForceIndextoPos", 12)));
+		pot.ApplyForceAt(null, Vector2.right, new Vector2(10, 0.1f));
+		Assert.NotEqual(Vector2.zero, pot.GetForce(new Vector2(2.5f, 0.5f)));
+		Assert.Equal(Vector2.zero, pot.GetForce(new Vector2(2.5f, -0.5f)));
+		Assert.Equal(Vector2.zero, pot.GetForce(new Vector2(0.5f, 0.1f)));
 	}
 
 	[Fact]

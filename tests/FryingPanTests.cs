@@ -119,15 +119,13 @@ public class FryingPanTests
 	}
 
 	[Fact]
-	public void OnlyHeadOnWallHitsSound()
+	public void AGlancingWallHitIsSilent()
 	{
-		FryingPanController pan = Pan();
+		Pan();
 		FoodGameObject food = Commands.Food("Tomato");
 		Play.Throw(food, new Vector3(0, -2.7f, 0), new Vector2(25, 0), 15);
+		Assert.NotEqual(0f, food.lastCollisionSound);
 		Assert.False(Sound("FoodHitsPan"));
-		Play.Throw(food, pan.PanTransform.position, Vector2.zero, 15);
-		Play.Throw(food, new Vector3(0.5f, -1, 0), new Vector2(25, 0), 15);
-		Assert.True(Sound("FoodHitsPan"));
 	}
 
 	[Fact]

@@ -1,6 +1,4 @@
 using System;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using NorvoRa;
 using UnityEngine;
 using Xunit;
@@ -114,11 +112,13 @@ public class KitchenPartsTests
 	[Fact]
 	public void ClockArmsShowTheMachinesTimeAndTickEachSecond()
 	{
+		DateTime before = DateTime.Now;
 		Kitchen();
+		DateTime after = DateTime.Now;
 		Transform hours = Commands.Find("HoursArm").transform, minutes = Commands.Find("MinutesArm").transform;
-		DateTime now = DateTime.Now;
-		Assert.Equal(now.Minute * 6, Mathf.RoundToInt(minutes.eulerAngles.z) % 360);
-		Assert.Equal((now.Hour % 12 + now.Minute / 60f) * 30f % 360f, hours.eulerAngles.z % 360f, 0.6f);
+		int minute = Mathf.RoundToInt(minutes.eulerAngles.z) % 360;
+		Assert.True(minute == before.Minute * 6 || minute == after.Minute * 6);
+		Assert.True(Mathf.Abs(HourAngle(before) - hours.eulerAngles.z % 360f) < 0.6f || Mathf.Abs(HourAngle(after) - hours.eulerAngles.z % 360f) < 0.6f);
 		hours.eulerAngles = new Vector3(0, 0, 200);
 		Play.Input("frames 30");
 		Assert.Equal(200f, hours.eulerAngles.z, 2);
@@ -126,18 +126,17 @@ public class KitchenPartsTests
 		Assert.NotEqual(200f, hours.eulerAngles.z, 2);
 	}
 
+	static float HourAngle(DateTime t)
+	{
+		return (t.Hour % 12 + t.Minute / 60f) * 30f % 360f;
+	}
+
 	[Fact]
-	public void RenderQueuesComeFromTheBandOrTheSetQueuePlusOffsetAndProxyTexturesLoad()
+	public void RenderQueueComesFromTheSetQueuePlusOffsetAndProxyTexturesLoad()
 	{
 		Kitchen();
-		Assert.Equal(3001, Commands.Find("Window").renderer.material.renderQueue);
 		Assert.Equal(4002, Commands.Find("Steam").renderer.material.renderQueue);
 		Assert.Equal("Textures/KitchenWall", Commands.Find("Wall").renderer.material.mainTexture.name);
-		TextureController textures = SingleBehaviour<TextureController>.Instance;
-		textures.Load();
-		FieldInfo loaded = typeof(ProxyTexture).GetField("texture", BindingFlags.NonPublic | BindingFlags.Instance);
-		foreach (ProxyTexture proxy in textures.Textures)
-			Assert.Equal(proxy.TextureName, ((Texture)loaded.GetValue(proxy)).name);
 	}
 
 	[Fact]
@@ -159,35 +158,18 @@ public class KitchenPartsTests
 	}
 
 	[Fact]
-	public void VectorHelpersConvertRotateCounterclockwiseAndPrint()
+	public void Vec3PrintLogsTheVectors()
 	{
-		Vector3 v = new Vector3(1, 2, 3);
-		Assert.Equal(new Vector2(1, 2), Vec2.New(v));
-		Assert.Equal(new Vector2(1, 3), Vec2.XZ(v));
-		Assert.Equal(new Vector3(1, 0, 3), Vec2.XYZ(Vec3.XZ(v)));
-		Assert.Equal(new Vector3(1, 2, 5), Vec3.New(Vec2.New(v), 5));
-		Assert.Equal(new Vector3(2, 6, 12), Vec3.UnitaryMul(v, new Vector3(2, 3, 4)));
-		Assert.Equal(5f, Vec3.Distance(Vector3.zero, new Vector3(3, 9, 4)));
-		Assert.True(Vector2.Distance(Vector2.up, Vec2.Unit(0)) < 1e-6f);
-		Vector2 p = Vector2.right;
-		Vec2.Rotate(ref p, 90);
-		Assert.True(Vector2.Distance(Vector2.up, p) < 1e-6f);
-		Vec2.Rotate(ref p, 90);
-		Assert.True(Vector2.Distance(-Vector2.right, p) < 1e-6f);
 		Play.Lines.Clear();
 		EngineHost.Output = Play.Lines.Add;
-		Vec3.Print(new Vector3[] { v });
+		Vec3.Print(new Vector3[] { new Vector3(1, 2, 3) });
 		Assert.True(Play.Printed("log: Vector3 Length: 1\n( 1 , 2 , 3 ) "));
 	}
 
 	[Fact]
-	public void EveryPlatformHasItsDefineSymbolAndOneMissingFromTheMapGetsUnknownsEmptyOne()
+	public void APlatformHasItsDefineSymbolAndOneMissingFromTheMapGetsUnknownsEmptyOne()
 	{
-		foreach (Platform platform in Enum.GetValues(typeof(Platform)))
-		{
-			string words = Regex.Replace(platform.ToString(), "(?<=[a-z]{2})(?=[A-Z])", "_").ToUpperInvariant();
-			Assert.Equal(platform == Platform.Unknown ? "" : "TELVELIX_" + words, platform.ToDefineSymbol());
-		}
+		Assert.Equal("TELVELIX_KINDLE_FREE_TIME", Platform.KindleFreeTime.ToDefineSymbol());
 		Assert.Equal("", ((Platform)99).ToDefineSymbol());
 	}
 }

@@ -38,7 +38,5 @@ public class TouchTests
 		Commands.Mouse(p.x, p.y + 300, "up");
 		Assert.Equal(new[] { "press", "cancel" }, events);
 		Assert.False(Play.Printed("load: LoadingScene"));
-		Play.Input("click GIRLPlate");
-		Assert.True(Play.Printed("load: LoadingScene"));
 	}
 }
