@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the kitchen scene: the camera, GUI, tray and food services, and the tool loader that starts the character view.
+/// Stands in for the kitchen scene: the camera, GUI, tray and food services, and the tool loader
+/// that starts the character view.
 /// </summary>
 public static class KitchenScene
 {

@@ -242,8 +242,8 @@ namespace NativeBox2D
 			Separate();
 		}
 
-		// A moving body overlapping fixtures of a static body (neither a sensor, passing the filter) is moved out
-		// along the shortest way that the overlapping pairs give, and the part of its velocity that goes into them
+		// A moving body overlapping fixtures of a static body (pairs the step found touching, neither a sensor) is
+		// moved out along the shortest way that those pairs give, and the part of its velocity that goes into them
 		// is turned back with a small restitution. A free body is moved all the way out, to a thin skin off the
 		// fixtures, as Box2D's continuous collision stops it where it hits; a body that a mouse joint forces in is
 		// moved a share of the depth each step, as Box2D's position correction does, so it overlaps for a while.
@@ -262,9 +262,10 @@ namespace NativeBox2D
 					for (int fa = b.firstFixture; fa != 0; fa = F(fa).next) {
 						for (int fb = wall.firstFixture; fb != 0; fb = F(fb).next) {
 							Fixture x = F(fa), y = F(fb);
-							Vector2 p, q, n;
+							Vector2 n;
 							float depth;
-							if (x.sensor || y.sensor || !Filter(x, y) || !Boxes(x.min, x.max, y.min, y.max) || !Overlap(x.world, y.world, out p, out q) || !Depth(x.world, y, out depth, out n)) continue;
+							long pair = x.body < y.body ? ((long)fa << 32) | (uint)fb : ((long)fb << 32) | (uint)fa;
+							if (x.sensor || y.sensor || !touching.Contains(pair) || !Depth(x.world, y, out depth, out n)) continue;
 							deepest = Mathf.Max(deepest, depth);
 							push += n * depth;
 						}
