@@ -96,6 +96,7 @@ public class Butter : MonoBehaviour
 			if (touch.State == STTouchState.Release)
 			{
 				BubbleMovement.enabled = true;
+				B2D.SetGravityScale(body.body, 1f);
 
 				touch = null;
 				
@@ -163,7 +164,7 @@ public class Butter : MonoBehaviour
 			//Pass Velocity to audio engine
 			float dist = Vector3.Distance(prevPos, currentPos);
 			// Normalised drag speed for audio. Moves under 0.01 units count as zero.
-			float velocity = (dist*Time.deltaTime/0.02f)/1.5f;
+			float velocity = (dist/Time.deltaTime*0.02f)/1.5f;
 			if (dist<0.01f) velocity = 0; //clamp it to 0
 
 			float fryingTargetVolume = Mathf.Lerp(0, 2, velocity);
@@ -203,7 +204,8 @@ public class Butter : MonoBehaviour
 				if(butterTime > 1f)
 				{
 					// Reached only on the frame where butterTime passes 1, so the melt ends in a
-					// destroy.
+					// destroy; bubbles held still by a drag move again.
+					BubbleMovement.enabled = true;
 					Destroy(this.gameObject);
 					bubblesParticleSystem.Stop();
 				}
@@ -231,7 +233,7 @@ public class Butter : MonoBehaviour
 		def.frequencyHz = 100f * mass;
 		B2D.SetAwake(body.body, true);
 		def.dampingRatio = 50 * mass;
-		// Gravity is switched off while the butter is dragged.
+		// Gravity is switched off while the butter is dragged, and back on at release.
 		B2D.SetGravityScale(body.body, 0);
 
 		jointPtr = B2D.CreateMouseJoint(B2DWorld.Instance.World, def);

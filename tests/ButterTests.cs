@@ -138,16 +138,19 @@ public class ButterTests
 		p += new Vector3(0.08f, 0, 0);
 		for (int i = 1; i <= 10; i++)
 			Mouse(p + new Vector3(0.03f * i, 0, 0), "move");
-		Assert.Equal(2 * (0.03f * Time.deltaTime / 0.02f) / 1.5f, sizzle.volume, 3);
+		Assert.Equal(2 * (0.03f / Time.deltaTime * 0.02f) / 1.5f, sizzle.volume, 3);
 	}
 
 	[Fact]
 	public void MeltEndsInDestroyingTheButterAndItsObjectsAndALimitedDeviceRemovesItAtStart()
 	{
 		Butter butter = Pan();
+		PanBubbles bubbles = Object.FindObjectOfType<PanBubbles>();
 		GameObject look = butter.butterObject, trail = butter.trailObject;
+		Mouse(butter.transform.position, "down");
 		Play.Input("frames " + (int)(butter.ButterMeltDuration * 60 + 5));
 		Assert.True(butter == null && look == null && trail == null);
+		Assert.True(bubbles.enabled);
 
 		Play.Start(Scenes.Kitchen);
 		DeviceLockFilter limited = Array.Find(Object.FindObjectOfType<SimplyLimiter>().Filters, f => f.LimitParticles);
