@@ -22,7 +22,7 @@ public class FoodScaner : MonoBehaviour {
 		if( jc.state != JuicerController.State.Mixing ) return;
 
 		//Servicio que me da la info de los fooditem que estan en mi camion de escaneo
-		RaycastHit[] hits = Physics.SphereCastAll(transform.position, rayCastRadius, Vector3.left * 20, 1 << SingleBehaviour<FoodController>.Instance.FoodLayer );
+		RaycastHit[] hits = Physics.SphereCastAll(transform.position, rayCastRadius, Vector3.left * 20, 20, 1 << SingleBehaviour<FoodController>.Instance.FoodLayer );
 		
 		bool hitted = false;
 		

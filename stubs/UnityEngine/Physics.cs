@@ -27,8 +27,8 @@ namespace UnityEngine {
 			return hits.Count > 0;
 		}
 
-		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance) {
-			return Cast(origin, radius, direction, maxDistance, DefaultRaycastLayers).ToArray();
+		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) {
+			return Cast(origin, radius, direction, maxDistance, layerMask).ToArray();
 		}
 
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {
