@@ -83,7 +83,8 @@ public class SimplyTouch : SingleBehaviour<SimplyTouch> {
 			// touches submitted by later proxies are not delivered this frame.
 			if(proxy.Update() && !triggerDetouch) {
 				triggerDetouch = true;
-				foreach(TouchDelegate dg in touchDelegates) {
+				// A copy, so listeners may add or remove listeners while they are called.
+				foreach(TouchDelegate dg in touchDelegates.ToArray()) {
 					// Lets a listener stop delivery to lower-priority listeners during the same
 					// frame by deactivating.
 					if(!running) break;
@@ -220,7 +221,7 @@ public class SimplyTouch : SingleBehaviour<SimplyTouch> {
 			if(proxy != null) {
 				proxy.ReleaseAllTouches();
 				this.activeTouch = new List<STTouch>();
-				foreach(TouchDelegate dg in touchDelegates) {
+				foreach(TouchDelegate dg in touchDelegates.ToArray()) {
 					dg.Delegate(activeTouch);
 				}
 			}

@@ -6,7 +6,7 @@ using Xunit;
 public class TouchTests
 {
 	[Fact]
-	public void ListenersAreServedByPriorityAndATakenTouchIsFilteredOut()
+	public void ListenersAreServedByPriorityOneMayLeaveWhileCalledAndATakenTouchIsFilteredOut()
 	{
 		Play.Start(Scenes.Title);
 		List<string> order = new List<string>();
@@ -14,8 +14,11 @@ public class TouchTests
 		SimplyTouch touch = SingleBehaviour<SimplyTouch>.Instance;
 		touch.AddTouchDelegate(t => { order.Add("low"); seenByLow = SimplyTouch.FilterTouch(t, STTouchState.Press); }, TouchPriority.LAST);
 		touch.AddTouchDelegate(t => { order.Add("high"); SimplyTouch.FilterTouch(t, STTouchState.Press).Used = true; }, TouchPriority.GUI);
+		SimplyTouch.OnTouchDelegate once = null;
+		once = t => { order.Add("once"); touch.RemoveTouchDelegate(once); };
+		touch.AddTouchDelegate(once, TouchPriority.FOOD);
 		Play.Input("frames 3", "mouse 10 10 down");
-		Assert.Equal(new[] { "high", "low" }, order.GetRange(0, 2));
+		Assert.Equal(new[] { "high", "once", "low" }, order.GetRange(0, 3));
 		Assert.Null(seenByLow);
 		Assert.NotNull(SimplyTouch.FilterTouch(touch.GetLastActiveTouch(), STTouchState.Press, true));
 		Assert.Null(SimplyTouch.FilterTouch(touch.GetLastActiveTouch(), STTouchState.Hold, true));
