@@ -23,7 +23,7 @@ public class TrayShadow : MonoBehaviour
         tran = transform;
         
         // Uses its own material copy so alpha changes affect only this shadow.
-        material = new Material(renderer.material);
+        material = new Material(renderer.sharedMaterial);
         renderer.material = material;
   
         _Alpha = Shader.PropertyToID("_Alpha");
@@ -32,6 +32,7 @@ public class TrayShadow : MonoBehaviour
 
     void OnDestroy()
     {
+        Destroy(material);
         if (trayFood != null)
         {
             trayFood.Destroyed -= Kill;
@@ -82,14 +83,15 @@ public class TrayShadow : MonoBehaviour
 
         if (switchedParent) {
             Vector3 p = tran.localPosition;
-            p.z = tran.parent.localPosition.z + Z_OFFSET;
+            p.z = Z_OFFSET;
             tran.localPosition = p;
         }
 
-        // Inverse of the food's x scale: food at 0.5 gives the shadow scale 2.
+        // Inverse of the food's x scale while under the food: food at 0.5 gives the shadow scale 2.
+        // On a plate the food's scale is no longer inherited, so the scale is 1.
         if (foodTransform != null)
         {
-            float s = 1f / foodTransform.localScale.x;
+            float s = switchedParent ? 1f : 1f / foodTransform.localScale.x;
             tran.localScale = new Vector3(s, s, s);
         }
 
