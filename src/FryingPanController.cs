@@ -99,6 +99,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 			if(Vector2.Distance(touchPos, PanTransform.position) < PanRadius * 2) {
 				OnTouch();
 			}
+			break;
 		}
 	}
 	
@@ -215,9 +216,10 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 			foreach(FoodGameObject fgo in stuckFood) {
 				if(fgo == null) { removeList.Add(fgo); continue; }
 				Vector2 pointA, pointB;
-				// Overlap is checked at most every 0.2 s per food. A hit counts only when the wall
+				// An overlap is counted at most every 0.2 s per food. A hit counts only when the wall
 				// ray meets a fixture closer to the centre than the food's nearest point.
 				if(Time.time - fgo.lastStuckCheck > 0.2f && B2D.TestOverLap(fgo.body.body, wallBody.body, out pointA, out pointB)) {
+					fgo.lastStuckCheck = Time.time;
 					System.IntPtr list = B2D.GetFixtureList(wallBody.body);
 					int fixtureCount = B2D.GetFixtureCount(wallBody.body);
 					
@@ -363,7 +365,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 	            if ((activeFoodPart.Object == null) || activeFoodPart.Object == fgo) continue;
 	            FoodGameObject go = activeFoodPart.Object;
 
-	            Bounds activeBounds = new Bounds(go.trans.TransformPoint(activeFoodPart.rootAABBCenter),Vec3.UnitaryMul(activeFoodPart.rootAABBSize, fgo.Scale));
+	            Bounds activeBounds = new Bounds(go.trans.TransformPoint(activeFoodPart.rootAABBCenter),Vec3.UnitaryMul(activeFoodPart.rootAABBSize, go.Scale));
 
 	            if (srcBounds.Intersects(activeBounds))
 	            {
