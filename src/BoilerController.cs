@@ -183,14 +183,14 @@ public class BoilerController : FryingPanController {
 			
 			float fwd = Vector3.Distance( prevTouchPos, pos );
 
-			float velocityVolume = ( fwd * Time.deltaTime / 0.02f ) / 1.5f ;
+			float velocityVolume = ( fwd / Time.deltaTime * 0.02f ) / 1.5f ;
 
 			// Finger moves under 0.01 units per frame count as still and play no sound.
 			if( fwd < 0.01f )
 				velocityVolume = 0;
 
 			if( velocityVolume != 0 ) {
-				movementInWaterLoopSource = simplyAudio.PlayLoop( movementInWaterLoop, movementInWaterLoopSource );
+				movementInWaterLoopSource = simplyAudio.PlayLoop( movementInWaterLoop, movementInWaterLoopSource, velocityVolume );
 			}
 
 			prevTouchPos = pos;

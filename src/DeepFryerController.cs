@@ -321,8 +321,7 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 
 				Vector3 foodObjectBoundsCenter = foodObject.trans.TransformPoint(foodInstance.rootAABBCenter);
 				foodObjectBoundsCenter.z = 0;
-				// The other food's size is scaled by the new food's scale, not by its own.
-				Vector3 foodObjectBoundsSize = Vec3.UnitaryMul(foodInstance.rootAABBSize, fgo.Scale);
+				Vector3 foodObjectBoundsSize = Vec3.UnitaryMul(foodInstance.rootAABBSize, foodObject.Scale);
 				Bounds foodObjectBounds = new Bounds(foodObjectBoundsCenter, foodObjectBoundsSize);
 
 				if (fgoBounds.Intersects(foodObjectBounds))

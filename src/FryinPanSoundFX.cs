@@ -64,7 +64,7 @@ public class FryinPanSoundFX : MonoBehaviour {
 		Vector3 touchPos = fryingPan.TouchPos();
 		float touchMovement = Vector3.Distance(prevTouchPos, touchPos);
 		if(touchMovement > 0) {
-			float touchSpeed = touchMovement * Time.deltaTime / 0.02f / 1.5f;
+			float touchSpeed = touchMovement / Time.deltaTime * 0.02f / 1.5f;
 			// Moves shorter than 0.01 per frame count as zero speed, so small jitter fades to
 			// silence.
 			if(touchMovement < 0.01f) {

@@ -92,6 +92,7 @@ public class ParticleEffect : MonoBehaviour {
 		foreach (ParticleSystem part in parts) {
 			part.Emit((int)burstsParticles);
 		}
+		trans.rotation = prevRot;
 	}
 	
 	

@@ -43,6 +43,7 @@ public class ParticleHub : SingleBehaviour<ParticleHub> {
 		StopEffect(ref CombineEffect);
 		
 		StopEffect(ref FryingFizzling);
+		StopEffect(ref FryingFizzGroup);
 		StopEffect(ref FryingSmoke);
 		StopEffect(ref BoilingBottomBubbles);
 		StopEffect(ref FryingTrail);
@@ -51,6 +52,8 @@ public class ParticleHub : SingleBehaviour<ParticleHub> {
 		StopEffect(ref BoilingSmoke);
 		StopEffect(ref BoilingSplash);
 		StopEffect(ref BoilingFoodBubbels);
+		StopEffect(ref BoilingOverfillSplash);
+		StopEffect(ref BoilingRipple);
 		
 		StopEffect(ref FoodSmoke);
 		

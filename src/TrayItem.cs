@@ -64,7 +64,7 @@ public class TrayItem : MonoBehaviour
         boxCol = GetComponent<BoxCollider>();
         trans = transform;
         orgPos = trans.localPosition;
-        orgRot = trans.rotation;
+        orgRot = trans.localRotation;
         orgScale = trans.localScale.x;
 
         SingleBehaviour<SimplyTouch>.Instance.AddTouchDelegate(OnTouch, TouchPriority.TRAY_ITEMS);
@@ -79,6 +79,7 @@ public class TrayItem : MonoBehaviour
     void OnTrayClose()
     {
         touch = null;
+        StopLongPress();
         if (outsideTray)
         {
             SingleBehaviour<TrayController>.Instance.OnTrayItemReturnedToTray(this);
@@ -91,6 +92,10 @@ public class TrayItem : MonoBehaviour
         if (SingleBehaviour<SimplyTouch>.Instance != null)
         {
             SingleBehaviour<SimplyTouch>.Instance.RemoveTouchDelegate(OnTouch);
+        }
+        if (SingleBehaviour<TrayController>.Instance != null)
+        {
+            SingleBehaviour<TrayController>.Instance.OnTrayClose -= OnTrayClose;
         }
     }
 
