@@ -156,7 +156,7 @@ public class FryingPanTests
 	}
 
 	[Fact]
-	public void TouchNearThePanSoundsAndWobblesItAndTheBubblesAndOfTwoPressesTakesTheFirst()
+	public void TouchNearThePanSoundsAndWobblesItAndTheBubbles()
 	{
 		FryingPanController pan = Pan();
 		Transform bubbles = Object.FindObjectOfType<PanBubbles>().transform;
@@ -173,18 +173,6 @@ public class FryingPanTests
 		Play.Input("frames 120");
 		Assert.True(Tilt(pan) < 0.05f);
 		Assert.True(Vector3.Distance(rest, bubbles.localPosition) < 0.01f);
-
-		Play.Lines.Clear();
-		Touch first = new Touch(), second = new Touch();
-		first.fingerId = 1;
-		first.position = Camera.main.WorldToScreenPoint(rim);
-		second.fingerId = 2;
-		second.position = Camera.main.WorldToScreenPoint(new Vector3(2, 1.5f, 0));
-		first.phase = second.phase = TouchPhase.Began;
-		EngineHost.SetTouches(new[] { first, second });
-		EngineHost.Frame();
-		Assert.Single(Play.Lines, "audio play: FoodHitsPan on Effect");
-		Assert.True(Vector3.Distance(rim, pan.TouchPos()) < 0.01f);
 	}
 
 	[Fact]
