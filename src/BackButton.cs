@@ -27,7 +27,7 @@ public class BackButton : GUIButton
 		if (SingleBehaviour<GUIController>.Instance != null)
 		{
 			// Removes the handler if this button is destroyed before the fade ends.
-			SingleBehaviour<GUIController>.Instance.FadedToBlackDelegate -= new GUIController.GUIControllerDelegate(this.LoadToolScene);
+			SingleBehaviour<GUIController>.Instance.FadedToBlackDelegate -= this.LoadToolScene;
 		}
 		
 		HardwareButtonDestroy();
@@ -43,8 +43,8 @@ public class BackButton : GUIButton
 		}
 		// True only when a tool root exists and is not the character view; that case plays the
 		// tool back sound.
-		bool flag = SingleBehaviour<ToolRootController>.Instance != null && SingleBehaviour<ToolRootController>.Instance.ToolType != ToolType.CharacterView;
-		SingleBehaviour<SimplyAudio>.Instance.PlayEffect((!flag) ? SingleBehaviour<GameAudioHub>.Instance.BackButton : SingleBehaviour<GameAudioHub>.Instance.ToolBackButton, 1.0f, -1f);
+		bool inTool = SingleBehaviour<ToolRootController>.Instance != null && SingleBehaviour<ToolRootController>.Instance.ToolType != ToolType.CharacterView;
+		SingleBehaviour<SimplyAudio>.Instance.PlayEffect(!inTool ? SingleBehaviour<GameAudioHub>.Instance.BackButton : SingleBehaviour<GameAudioHub>.Instance.ToolBackButton, 1.0f, -1f);
 		if (SingleBehaviour<CharacterViewController>.Instance != null)
 		{
 			// Stops the flip, so Update eases the button back to its original rotation.
@@ -61,7 +61,7 @@ public class BackButton : GUIButton
 		else
 		{
 			// LoadToolScene removes itself after loading, so the handler runs once per fade.
-			SingleBehaviour<GUIController>.Instance.FadedToBlackDelegate += new GUIController.GUIControllerDelegate(this.LoadToolScene);
+			SingleBehaviour<GUIController>.Instance.FadedToBlackDelegate += this.LoadToolScene;
 			SingleBehaviour<GUIController>.Instance.FadeToBlack(0.4f, false);
 			SingleBehaviour<GUIController>.Instance.trayButton.LoseTouch();
 			if (SingleBehaviour<MusicPlayer>.Instance != null)
@@ -74,25 +74,25 @@ public class BackButton : GUIButton
 	private void LoadToolScene()
 	{
 		SingleBehaviour<ToolLoader>.Instance.Load(this.ToolScene);
-		SingleBehaviour<GUIController>.Instance.FadedToBlackDelegate -= new GUIController.GUIControllerDelegate(this.LoadToolScene);
+		SingleBehaviour<GUIController>.Instance.FadedToBlackDelegate -= this.LoadToolScene;
 	}
 
 	private void Update()
 	{
-		bool flag = true;
-		// flag true means rest size. With drag-out, any held touch pops the button; otherwise only
+		bool normal = true;
+		// normal means rest size. With drag-out, any held touch pops the button; otherwise only
 		// a touch that passes TouchFilter does.
 		if (this.AllowDragOut)
 		{
-			flag = (this.touch == null);
+			normal = (this.touch == null);
 		}
 		else if (this.touch != null)
 		{
-			flag = !base.TouchFilter(this.touch);
+			normal = !base.TouchFilter(this.touch);
 		}
-		this.trans.rotation = Quaternion.Lerp(this.trans.rotation, (!(SingleBehaviour<CharacterViewController>.Instance != null) || !this.flipit) ? this.orgRot : this.fliped, 10f * Time.deltaTime);
+		this.trans.rotation = Quaternion.Lerp(this.trans.rotation, (SingleBehaviour<CharacterViewController>.Instance == null || !this.flipit) ? this.orgRot : this.fliped, 10f * Time.deltaTime);
 		// A factor of 20 × deltaTime covers a third of the remaining gap per frame at 60 fps.
-		this.trans.localScale = Vector3.Lerp(this.trans.localScale, (!flag) ? this.popScale : this.orgScale, 20f * Time.deltaTime);
+		this.trans.localScale = Vector3.Lerp(this.trans.localScale, normal ? this.orgScale : this.popScale, 20f * Time.deltaTime);
 	}
 	
 	public void OnHardwareButtonClicked(HardwareButtons.HardwareButton button)
@@ -109,7 +109,7 @@ public class BackButton : GUIButton
 	{
 		if (SingleBehaviour<HardwareButtons>.Instance != null)
 		{
-			SingleBehaviour<HardwareButtons>.Instance.OnHardwareButtonClick -= new HardwareButtons.HardwareButtonCallback(OnHardwareButtonClicked);
+			SingleBehaviour<HardwareButtons>.Instance.OnHardwareButtonClick -= OnHardwareButtonClicked;
 		}
 	}
 
@@ -117,7 +117,7 @@ public class BackButton : GUIButton
 	{
 		if (SingleBehaviour<HardwareButtons>.Instance != null)
 		{
-			SingleBehaviour<HardwareButtons>.Instance.OnHardwareButtonClick += new HardwareButtons.HardwareButtonCallback(OnHardwareButtonClicked);
+			SingleBehaviour<HardwareButtons>.Instance.OnHardwareButtonClick += OnHardwareButtonClicked;
 		}
 	}
 }
