@@ -128,17 +128,12 @@ public class TrayFood : MonoBehaviour
     {
         if (trans == null)
             return;
-        Vector3 vector = Instance.rootAABBCenter * fgoScaling;
-        vector *= scale;
-        vector = trans.TransformDirection(-vector);
-        vector.x *= -1f;
-        vector.y *= -1f;
-        if (SingleBehaviour<TrayCamera>.Instance.cullable.CullSphere(trans.position + vector, Mathf.Max(new float[]
-        {
-            Instance.rootAABBSize.x,
-            Instance.rootAABBSize.y,
-            Instance.rootAABBSize.z
-        }) * .55f))
+        Vector3 center = Instance.rootAABBCenter * fgoScaling;
+        center *= scale;
+        center = trans.TransformDirection(-center);
+        center.x *= -1f;
+        center.y *= -1f;
+        if (SingleBehaviour<TrayCamera>.Instance.cullable.CullSphere(trans.position + center, Mathf.Max(Instance.rootAABBSize.x, Instance.rootAABBSize.y, Instance.rootAABBSize.z) * .55f))
         {
             Matrix4x4 mtx = trans.localToWorldMatrix;
             // While held, the food draws into the controller's top queue so it shows above the
@@ -162,17 +157,17 @@ public class TrayFood : MonoBehaviour
     {
         if (touch != null)
         {
-            Vector3 p = transform.position;
-            Vector3 v = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 2f, SingleBehaviour<TrayCamera>.Instance.Cam);
-            v.y += SingleBehaviour<FoodController>.Instance.liftOffset;
+            Vector3 position = transform.position;
+            Vector3 touchPos = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 2f, SingleBehaviour<TrayCamera>.Instance.Cam);
+            touchPos.y += SingleBehaviour<FoodController>.Instance.liftOffset;
             // In the limited state a mostly sideways move hands the touch to the tray as a scroll
             // and skips this frame.
             if (dragState == DragState.LIMITED)
             {
                 // The 2 subtracted from y offsets the current point before it is compared with the
                 // press point.
-                Vector2 vector2 = firstTouchPos - new Vector2(v.x, v.y - 2f);
-                if (Mathf.Abs(vector2.x * 100f) > Mathf.Abs(vector2.y * 100f))
+                Vector2 dragDelta = firstTouchPos - new Vector2(touchPos.x, touchPos.y - 2f);
+                if (Mathf.Abs(dragDelta.x * 100f) > Mathf.Abs(dragDelta.y * 100f))
                 {
                     SingleBehaviour<TrayController>.Instance.TakeDrag(touch);
                     return;
@@ -180,11 +175,11 @@ public class TrayFood : MonoBehaviour
             }
             if (dragState == DragState.FULL)
             {
-                Vector3 vector = Instance.rootAABBCenter;
-                vector = trans.TransformDirection(vector);
+                Vector3 center = Instance.rootAABBCenter;
+                center = trans.TransformDirection(center);
 
-                p = Vector3.Lerp(p, v - vector, Time.deltaTime * 10);
-                trans.position = p;
+                position = Vector3.Lerp(position, touchPos - center, Time.deltaTime * 10);
+                trans.position = position;
 
                 RaycastHit hit;
                 // Once the ray leaves the tray collider, the food comes off its spot, respawns in
@@ -203,21 +198,16 @@ public class TrayFood : MonoBehaviour
         }
         else
         {
-            Vector3 vector3 = transform.localPosition;
+            Vector3 localPosition = transform.localPosition;
             // Caps scale so each side of the box is at most 8 units and never grows past 1; a
             // 16-unit wide box gets 0.5.
-            float min = Mathf.Min(new float[]
-            {
-                8f / (Instance.rootAABBSize.x * fgoScaling),
-                8f / (Instance.rootAABBSize.y * fgoScaling),
-                1f
-            });
+            float min = Mathf.Min(8f / (Instance.rootAABBSize.x * fgoScaling), 8f / (Instance.rootAABBSize.y * fgoScaling), 1f);
             scale = Mathf.Lerp(scale, min, 10 * Time.deltaTime);
             trans.localScale = Vec3.Uniform(scale);
-            Vector3 vector4 = Instance.rootAABBCenter * fgoScaling;
-            vector4 *= scale;
-            vector4 = trans.TransformDirection(-vector4);
-            vector4.x *= -1f;
+            Vector3 restPosition = Instance.rootAABBCenter * fgoScaling;
+            restPosition *= scale;
+            restPosition = trans.TransformDirection(-restPosition);
+            restPosition.x *= -1f;
             if (absorbing)
             {
                 currentLerpTime += Time.deltaTime;
@@ -232,14 +222,14 @@ public class TrayFood : MonoBehaviour
                 time = SingleBehaviour<TrayController>.Instance.FoodAbsorbCurve.Evaluate(time);
                 Vector3 startOffset = absorbStartPosition + new Vector3(0f, .8f, 0f);
 
-                Vector3 vectorA = Vector3.Lerp(absorbStartPosition, startOffset, time);
-                Vector3 vectorB = Vector3.Lerp(startOffset, vector4, time);
-                transform.localPosition = Vector3.Lerp(vectorA, vectorB, time);
+                Vector3 rising = Vector3.Lerp(absorbStartPosition, startOffset, time);
+                Vector3 landing = Vector3.Lerp(startOffset, restPosition, time);
+                transform.localPosition = Vector3.Lerp(rising, landing, time);
             }
             else
             {
-                vector3 = Vector3.Lerp(vector3, vector4, Time.deltaTime * 10);
-                transform.localPosition = vector3;
+                localPosition = Vector3.Lerp(localPosition, restPosition, Time.deltaTime * 10);
+                transform.localPosition = localPosition;
             }
         }
     }
@@ -299,12 +289,12 @@ public class TrayFood : MonoBehaviour
     /// </summary>
     public Vector3 GetCenter()
     {
-        Vector3 vector = Instance.rootAABBCenter * fgoScaling;
-        vector *= scale;
-        vector = trans.TransformDirection(-vector);
-        vector.x *= -1f;
-        vector.y *= -1f;
-        return vector;
+        Vector3 center = Instance.rootAABBCenter * fgoScaling;
+        center *= scale;
+        center = trans.TransformDirection(-center);
+        center.x *= -1f;
+        center.y *= -1f;
+        return center;
     }
 
     public TrayShadow GetTrayShadow()

@@ -127,14 +127,14 @@ public class TrayItem : MonoBehaviour
         }
         else if (touch.State == STTouchState.Hold && longPressing)
         {
-            Vector3 vector = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 2f);
+            Vector3 touchPos = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 2f);
             // Moving more than 0.5 sideways cancels the long press. Moving more than 1 vertically
             // starts a full drag at once.
-            if (Mathf.Abs(vector.x - firstTouchPos.x) > .5f)
+            if (Mathf.Abs(touchPos.x - firstTouchPos.x) > .5f)
             {
                 StopLongPress();
             }
-            if (Mathf.Abs(vector.y - firstTouchPos.y) > 1f && touch != null)
+            if (Mathf.Abs(touchPos.y - firstTouchPos.y) > 1f && touch != null)
             {
                 dragState = DragState.FULL;
                 StopLongPress();
@@ -188,7 +188,7 @@ public class TrayItem : MonoBehaviour
         }
 
         // Items are scaled uniformly, so localScale.x stands for the whole scale.
-        Vector3 vector;
+        Vector3 touchPos;
         Vector3 position = trans.localPosition;
         Quaternion rot = trans.localRotation;
         float scale = trans.localScale.x;
@@ -200,11 +200,11 @@ public class TrayItem : MonoBehaviour
         {
             position = trans.position;
 
-            vector = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 2f, SingleBehaviour<TrayCamera>.Instance.Cam);
+            touchPos = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 2f, SingleBehaviour<TrayCamera>.Instance.Cam);
             if (dragState == DragState.LIMITED)
             {
-                Vector2 vector2 = firstTouchPos - new Vector2(vector.x, vector.y - 2f);
-                if (Mathf.Abs(vector2.x * 100f) > Mathf.Abs(vector2.y * 100f))
+                Vector2 dragDelta = firstTouchPos - new Vector2(touchPos.x, touchPos.y - 2f);
+                if (Mathf.Abs(dragDelta.x * 100f) > Mathf.Abs(dragDelta.y * 100f))
                 {
                     SingleBehaviour<TrayController>.Instance.TakeDrag(touch);
                     return;
@@ -225,8 +225,8 @@ public class TrayItem : MonoBehaviour
 
                     outsideTray = true;
                     upsideDownRot = orgRot * Quaternion.Euler(SingleBehaviour<ToolRootController>.Instance.TrayItemAngleOffset, 0, UpsideDownAngle);
-                    vector = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<ToolRootController>.Instance.TrayItemDepthOffset);
-                    position = Vector3.Lerp(position, vector, lerpSpeed);
+                    touchPos = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<ToolRootController>.Instance.TrayItemDepthOffset);
+                    position = Vector3.Lerp(position, touchPos, lerpSpeed);
                     rot = Quaternion.Slerp(rot, upsideDownRot, lerpSpeed);
                     scale = Mathf.Lerp(scale, SingleBehaviour<ToolRootController>.Instance.TrayItemDownScale, lerpSpeed);
                     if (taste == SpiceTaste.LEMON && Time.time - lastDrip > UnityEngine.Random.Range(1.5f, 2.3f))
@@ -275,8 +275,8 @@ public class TrayItem : MonoBehaviour
                         SingleBehaviour<TrayController>.Instance.OnTrayItemReturnedToTray(this);
                     }
                     outsideTray = false;
-                    vector = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 4f);
-                    position = Vector3.Lerp(position, vector, lerpSpeed);
+                    touchPos = touch.ScreenPositionAtDepthOnPlane(SingleBehaviour<TrayController>.Instance.TrayShelf.position.z - 4f);
+                    position = Vector3.Lerp(position, touchPos, lerpSpeed);
                     rot = Quaternion.Slerp(rot, orgRot, lerpSpeed);
                     scale = Mathf.Lerp(scale, orgScale, lerpSpeed);
                     // Clears lastP so moving out of the tray again starts a fresh shake detection.

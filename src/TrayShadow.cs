@@ -43,13 +43,13 @@ public class TrayShadow : MonoBehaviour
     {
         tran.rotation = SingleBehaviour<TrayController>.Instance.GetPlateRotation();
 
-        Vector3 vector = tran.position;
+        Vector3 position = tran.position;
         if (foodGameObject != null)
         {
             foodTransform = foodGameObject.trans;
-            Vector3 vector2 = foodTransform.position + foodGameObject.GetCenter();
-            vector.x = vector2.x;
-            vector.y = vector2.y; 
+            Vector3 foodCenter = foodTransform.position + foodGameObject.GetCenter();
+            position.x = foodCenter.x;
+            position.y = foodCenter.y; 
         }
         else if (!switchedParent)
         {   
@@ -63,9 +63,9 @@ public class TrayShadow : MonoBehaviour
         if (trayFood != null)
         {
             foodTransform = trayFood.transform;
-            Vector3 vector2 = foodTransform.position + trayFood.GetCenter();
-            vector.x = vector2.x;
-            vector.y = vector2.y;
+            Vector3 foodCenter = foodTransform.position + trayFood.GetCenter();
+            position.x = foodCenter.x;
+            position.y = foodCenter.y;
             // Reparents once to a plate so the shadow no longer takes the food's scale and
             // rotation; switchedParent stops the parent lookup from running again.
             if (!switchedParent)
@@ -79,7 +79,7 @@ public class TrayShadow : MonoBehaviour
             foodGameObject =  tran.parent.GetComponent<FoodGameObject>();
         }
             
-        tran.position = vector;
+        tran.position = position;
 
         if (switchedParent) {
             Vector3 p = tran.localPosition;
