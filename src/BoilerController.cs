@@ -181,12 +181,12 @@ public class BoilerController : FryingPanController {
 		if(touch!=null) {
 			Vector3 pos = touch.ScreenPositionAtDepthOnPlane( 0 );
 			
-			float fwd = Vector3.Distance( prevTouchPos, pos );
+			float touchMovement = Vector3.Distance( prevTouchPos, pos );
 
-			float velocityVolume = ( fwd / Time.deltaTime * 0.02f ) / 1.5f ;
+			float velocityVolume = ( touchMovement / Time.deltaTime * 0.02f ) / 1.5f ;
 
 			// Finger moves under 0.01 units per frame count as still and play no sound.
-			if( fwd < 0.01f )
+			if( touchMovement < 0.01f )
 				velocityVolume = 0;
 
 			if( velocityVolume != 0 ) {

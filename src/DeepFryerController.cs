@@ -80,8 +80,7 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 		orgAirRotationFrictionThreshold = trc.airRotationFrictionThreshold;
 		orgAirFrictionThreshold = trc.airFrictionThreshold;
 
-		// Starts with the basket friction values applied; the argument is inverted, see
-		// SwitchState.
+		// Starts with the basket down, so the basket friction values apply.
 		SwitchState(true);
 
 		foodController.OnComputeFoodSpawnPosition += ComputeFoodSpawnPosition;
@@ -242,11 +241,10 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 
 	void FixedUpdate() 
 	{
-		// The local StateUp is the inverse of basket.StateUp, so true means the basket is down.
-		bool StateUp = !basket.StateUp;
+		bool basketDown = !basket.StateUp;
 		// Heats at 1 per second and cools at HeatDownRate per second, with OnTimer clamped to [0,
 		// HeatUpTime].
-		OnTimer = Mathf.Clamp(OnTimer + (StateUp?Time.fixedDeltaTime:-Time.fixedDeltaTime*HeatDownRate), 0, HeatUpTime);
+		OnTimer = Mathf.Clamp(OnTimer + (basketDown?Time.fixedDeltaTime:-Time.fixedDeltaTime*HeatDownRate), 0, HeatUpTime);
 		// Heat never drops below MinimumHeat. With the curve at 0.5 and minimum 0.2, HeatPercent
 		// is 0.2 + 0.5 * 0.8 = 0.6.
 		HeatPercent = MinimumHeat +  HeatCurve.Evaluate(OnTimer / HeatUpTime) * (1-MinimumHeat);
@@ -266,11 +264,11 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 		Smoke.Clear();
 	}
 
-	internal void SwitchState(bool StateUp)
+	internal void SwitchState(bool basketDown)
 	{
 		// True applies the basket friction values; false restores the values read from the tool
 		// root in Start.
-		if (StateUp) //this is actually not StateUp
+		if (basketDown)
 		{
 			trc.airRotationFriction = basketAirRotationFriction;
 			trc.airFriction = basketAirFriction;
@@ -379,12 +377,11 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 
 	public void ReactToMovement(Vector2 speed)
 	{
-		// This is the plain magnitude, not its square.
-		float speedSqr = speed.magnitude;
-		if (speedSqr > MinSpeedForFeedback)
+		float speedMagnitude = speed.magnitude;
+		if (speedMagnitude > MinSpeedForFeedback)
 		{
 			// The push grows from zero at MinSpeedForFeedback to 0.4 units at twice that speed.
-			targetPosition += Vector3.Lerp(Vector3.zero, (Vector3)(speed / speedSqr * 0.4f), ((speedSqr - MinSpeedForFeedback) / MinSpeedForFeedback));
+			targetPosition += Vector3.Lerp(Vector3.zero, (Vector3)(speed / speedMagnitude * 0.4f), ((speedMagnitude - MinSpeedForFeedback) / MinSpeedForFeedback));
 
 			Vector3 target = targetPosition - originalCollisionPos;
 			float m = target.magnitude;

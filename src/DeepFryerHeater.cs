@@ -20,10 +20,10 @@ public class DeepFryerHeater : MonoBehaviour
 	private float OnTimer;
 	void Update () 
 	{
-		bool StateUp = !basket.StateUp;
+		bool basketDown = !basket.StateUp;
 		// Ramps from 0 to 0.4 over 0.4 seconds while the basket is down, and back down when it is
 		// raised.
-		OnTimer = Mathf.Clamp (OnTimer + (StateUp? Time.deltaTime : -Time.deltaTime ), 0, 0.4f);
+		OnTimer = Mathf.Clamp (OnTimer + (basketDown? Time.deltaTime : -Time.deltaTime ), 0, 0.4f);
 
 
 		float t = (OnTimer / 0.4f);

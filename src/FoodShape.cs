@@ -40,14 +40,14 @@ public class FoodShape : B2DShape
 		return shape;
 	}
 
-	public override void SetFilterData(LayerMask startBits , LayerMask layerMask, int p)
+	public override void SetFilterData(LayerMask categoryBits , LayerMask layerMask, int group)
 	{
 		IntPtr fl = B2D.GetFixtureList (body.body);
 		
 		// Walks every fixture on the body, so all triangles share one filter.
 		while (fl != IntPtr.Zero)
 		{
-			B2D.SetFilterData (fl, (int)startBits , (int)layerMask, p);
+			B2D.SetFilterData (fl, (int)categoryBits , (int)layerMask, group);
 			
 			fl = B2D.IterateFixtures (fl);
 		}

@@ -112,12 +112,12 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 		// lastCollisionSound is stamped on every collision, so hits less than 0.2 s apart keep the
 		// food silent until there is a 0.2 s gap.
 		if( ( Time.time - fgo.lastCollisionSound ) > 0.2f  ) {
-			Vector3 vel = (fgo.trans.position - PanTransform.position);
-			vel.z = 0;
-			vel.Normalize();
-			Vector3 perp = new Vector3(-vel.y, vel.x);
+			Vector3 normal = (fgo.trans.position - PanTransform.position);
+			normal.z = 0;
+			normal.Normalize();
+			Vector3 perp = new Vector3(-normal.y, normal.x);
 			float sideK = Mathf.Abs(Vector3.Dot(speed, perp));
-			float normalK = Mathf.Abs(Vector3.Dot(speed,vel));
+			float normalK = Mathf.Abs(Vector3.Dot(speed,normal));
 			
 			// Sound plays only for hits more head-on than glancing. Volume is normalK/20, so a
 			// radial speed of 20 gives full volume.

@@ -14,7 +14,7 @@ public class StartMenuTest : SingleBehaviour<StartMenuTest>
 	private PlayButton playButton;
 	private CharacterSelectHomeButton homeButton;
 	private Character character;
-	private Coroutine tocanews;
+	private Coroutine showNewsCoroutine;
     public static bool GoDirectlyToChracterScene = false;
 
     public float panSpeed = 0.3f;
@@ -64,7 +64,7 @@ public class StartMenuTest : SingleBehaviour<StartMenuTest>
 	private void ShowTelvelixNews()
 	{
         // The handle is kept so HideTelvelixNews can cancel a show that is still waiting.
-        tocanews = StartCoroutine(ShowTelvelixNewsCO());
+        showNewsCoroutine = StartCoroutine(ShowTelvelixNewsCO());
 	}
 
     private IEnumerator ShowTelvelixNewsCO()
@@ -76,9 +76,9 @@ public class StartMenuTest : SingleBehaviour<StartMenuTest>
     private void HideTelvelixNews()
     {
         // Stops a pending delayed show, so the panel cannot appear after leaving the title view.
-        if (tocanews != null)
+        if (showNewsCoroutine != null)
         {
-            StopCoroutine(tocanews);
+            StopCoroutine(showNewsCoroutine);
         }
         TelvelixGrowTool.Facade.HideGUI(true);
     }
