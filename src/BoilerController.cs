@@ -103,7 +103,7 @@ public class BoilerController : FryingPanController {
 		WaterLimits = new Vector2(wcenter.z+waterb.extents.y*0.1f,wcenter.z+waterb.extents.y*0.5f);
 		
 		// e.g. limits (1, 5) with 4 levels give 1 per level.
-		levelLength = (float)(WaterLimits.y - WaterLimits.x)/(float)(WaterLevels);
+		levelLength = (WaterLimits.y - WaterLimits.x)/WaterLevels;
 		
 		// One cell per sector and ring, e.g. 8 by 3 gives 24. Index is sector * RadiusForceFields
 		// + ring.
@@ -195,9 +195,8 @@ public class BoilerController : FryingPanController {
 
 			prevTouchPos = pos;
 
-			// Force is finger minus pan position, scaled by 20 * deltaTime; z is dropped by the
-			// cast.
-			ApplyForceAt(null, (Vector2)( ( pos - worldpos ) * ( 20f * Time.deltaTime ) ), touch.ScreenPositionAtDepthOnPlane( 0 ) );
+			// Force is finger minus pan position, scaled by 20 * deltaTime; z is dropped.
+			ApplyForceAt(null, ( pos - worldpos ) * ( 20f * Time.deltaTime ), touch.ScreenPositionAtDepthOnPlane( 0 ) );
 		}
 
 		for( int i = 0; i < BoilParticlesInitRate.Length; i++ )
@@ -244,11 +243,11 @@ public class BoilerController : FryingPanController {
 	/// </summary>
 	private Vector3 ForceIndextoPos(int i) {
 		
-		int radialindex = Mathf.FloorToInt((float)(i/RadiusForceFields));
+		int radialindex = Mathf.FloorToInt(i/RadiusForceFields);
 		int radiusindex = i - radialindex*RadiusForceFields;
 		
-		float angle = (2*Mathf.PI/RadialForceFields)*(float)radialindex;
-		float dist = PanRadius/(float)RadiusForceFields*(float)radiusindex;
+		float angle = (2*Mathf.PI/RadialForceFields)*radialindex;
+		float dist = PanRadius/RadiusForceFields*radiusindex;
 		
 		return PanTransform.position + new Vector3( dist*Mathf.Cos(angle), dist*Mathf.Sin(angle), OverWaterZ);
 	}
@@ -263,7 +262,7 @@ public class BoilerController : FryingPanController {
 			
 			float particleAmount = Mathf.Lerp( 5, 10, normalizedSpeed );
 			
-			Vector3 fpos = Vec3.New( (Vector2)( fgo.GetCenterInWorld() - PanTransform.position ), 0f );
+			Vector3 fpos = Vec3.New( fgo.GetCenterInWorld() - PanTransform.position, 0f );
 			
 			Vector3 wallDecalPos = PanTransform.position + fpos.normalized * PanRadius;
 			

@@ -140,7 +140,7 @@ public class Butter : MonoBehaviour
 	{
 		if (touch != null)
 		{
-			Vector3 localPos = touch.ScreenPositionAtDepthOnPlane(0);
+			Vector3 touchPos = touch.ScreenPositionAtDepthOnPlane(0);
 
 			if (jointPtr == IntPtr.Zero)
 			{
@@ -153,16 +153,13 @@ public class Butter : MonoBehaviour
 			ang = Mathf.Lerp(ang, nang, Time.fixedDeltaTime*10);
 			B2D.SetAngularVelocity(body.body, ang);
 			
-			Vector3 t = localPos;
 			if (jointPtr!=IntPtr.Zero)
 			{
-				B2D.MouseJointSetTarget(jointPtr, t); //unity to b2dvec2
+				B2D.MouseJointSetTarget(jointPtr, touchPos); //unity to b2dvec2
 			}
 
-			Vector3 currentPos = localPos;
-
 			//Pass Velocity to audio engine
-			float dist = Vector3.Distance(prevPos, currentPos);
+			float dist = Vector3.Distance(prevPos, touchPos);
 			// Normalised drag speed for audio. Moves under 0.01 units count as zero.
 			float velocity = (dist/Time.deltaTime*0.02f)/1.5f;
 			if (dist<0.01f) velocity = 0; //clamp it to 0
@@ -173,13 +170,13 @@ public class Butter : MonoBehaviour
 			if (fryingVolume != fryingTargetVolume)
 			{
 				fryingVolume = Mathf.MoveTowards(fryingVolume, fryingTargetVolume, Time.deltaTime*10);
-				fryingFoodLoopSource = SingleBehaviour<SimplyAudio>.Instance.PlayLoop(fryingFoodLoop, fryingFoodLoopSource, currentPos, fryingVolume, fryingTargetPitch);
+				fryingFoodLoopSource = SingleBehaviour<SimplyAudio>.Instance.PlayLoop(fryingFoodLoop, fryingFoodLoopSource, touchPos, fryingVolume, fryingTargetPitch);
 			} else
 			{
-				fryingFoodLoopSource = SingleBehaviour<SimplyAudio>.Instance.PlayLoop(fryingFoodLoop, fryingFoodLoopSource, currentPos);
+				fryingFoodLoopSource = SingleBehaviour<SimplyAudio>.Instance.PlayLoop(fryingFoodLoop, fryingFoodLoopSource, touchPos);
 			}
 
-			prevPos = currentPos;
+			prevPos = touchPos;
 		}
 		
 		if(butterObject != null)

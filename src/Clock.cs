@@ -12,7 +12,7 @@ public class Clock : MonoBehaviour {
 		System.DateTime now = System.DateTime.Now;
 		
 		// Seconds since midnight; e.g. 14:30:15 gives 52215.
-		seconds = (float)(now.Minute*60 + now.Hour*3600 + now.Second);
+		seconds = now.Minute*60 + now.Hour*3600 + now.Second;
 		UpdateAngles();
 	}
 	
@@ -27,7 +27,7 @@ public class Clock : MonoBehaviour {
 	void UpdateAngles() {
 		System.DateTime now = System.DateTime.Now;
 		
-		seconds = (float)(now.Minute*60 + now.Hour*3600 + now.Second);
+		seconds = now.Minute*60 + now.Hour*3600 + now.Second;
 		
 		
 		float h = seconds/3600f;

@@ -199,7 +199,6 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 
 		// Fryer loop volume grows linearly above MinimumHeat. With heat 0.7 and minimum 0.2, it
 		// plays at half of the base volume.
-		float targetVolume = DeepFryingLoopVolume*(HeatPercent - MinimumHeat);
 		if (HeatPercent > MinimumHeat)
 		{
 			fryingLoopSource = SingleBehaviour<SimplyAudio>.Instance.PlayLoop(
@@ -330,8 +329,7 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 					Vector3 dir = (fgoBounds.center-foodObjectBounds.center).normalized;
 					// Moves the center away from the overlapped food by 1.5 times the mean of the
 					// two largest extents. Extents 2 and 4 give a move of 4.5.
-					Vector3 nc = center + dir*((fr+ofgr)*0.5f*1.5f);
-					newCenter = nc;
+					newCenter = center + dir*((fr+ofgr)*0.5f*1.5f);
 					center = newCenter;
 					fgoBounds.center = newCenter;
 
@@ -381,7 +379,7 @@ public class DeepFryerController : SingleBehaviour<DeepFryerController>
 		if (speedMagnitude > MinSpeedForFeedback)
 		{
 			// The push grows from zero at MinSpeedForFeedback to 0.4 units at twice that speed.
-			targetPosition += Vector3.Lerp(Vector3.zero, (Vector3)(speed / speedMagnitude * 0.4f), ((speedMagnitude - MinSpeedForFeedback) / MinSpeedForFeedback));
+			targetPosition += Vector3.Lerp(Vector3.zero, speed / speedMagnitude * 0.4f, ((speedMagnitude - MinSpeedForFeedback) / MinSpeedForFeedback));
 
 			Vector3 target = targetPosition - originalCollisionPos;
 			float m = target.magnitude;

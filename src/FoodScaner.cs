@@ -47,7 +47,7 @@ public class FoodScaner : MonoBehaviour {
 		}
 		
 		if(hitted ) {
-			ls.StreamFood((colorSum)/(count),area);
+			ls.StreamFood(colorSum/count,area);
 		}
 		
 	}

@@ -23,7 +23,6 @@ public class FoodShape : B2DShape
 	protected override IntPtr Create (ShapeDef def)
 	{
 		ShapeDef = def;
-		IntPtr shape = IntPtr.Zero;
 
 		// The per-axis product of both scales: Scale (2,1,1) with localScale (0.5,3,1) gives
 		// (1,3,1).
@@ -37,7 +36,7 @@ public class FoodShape : B2DShape
 		// made.
 		B2D.B2D_AddTriangleFixtures (def, body.body, ref shapeTriangles, shapeTriangles.Length / 3, right, up, out FixtureCount);
 		
-		return shape;
+		return IntPtr.Zero;
 	}
 
 	public override void SetFilterData(LayerMask categoryBits , LayerMask layerMask, int group)
@@ -47,7 +46,7 @@ public class FoodShape : B2DShape
 		// Walks every fixture on the body, so all triangles share one filter.
 		while (fl != IntPtr.Zero)
 		{
-			B2D.SetFilterData (fl, (int)categoryBits , (int)layerMask, group);
+			B2D.SetFilterData (fl, categoryBits , layerMask, group);
 			
 			fl = B2D.IterateFixtures (fl);
 		}

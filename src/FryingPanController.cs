@@ -166,7 +166,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 		if(absVelocity > MinSpeedForFeedback) {
 			// The push grows from 0 at MinSpeedForFeedback to 0.4 at twice that speed. With a
 			// minimum of 20, a speed of 30 adds 0.2 along the velocity.
-			targetPosition += Vector3.Lerp(Vector3.zero, (Vector3)(speed/absVelocity * 0.4f), (absVelocity - MinSpeedForFeedback) / MinSpeedForFeedback);
+			targetPosition += Vector3.Lerp(Vector3.zero, speed/absVelocity * 0.4f, (absVelocity - MinSpeedForFeedback) / MinSpeedForFeedback);
 			Vector3 totalDistance = targetPosition - originalCollisionPos;
 			float distanceMagnitude = totalDistance.magnitude;
 			// The total offset from the rest position is capped at 0.1.
@@ -198,7 +198,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 			float magnitude = dif.magnitude;
 			// A held touch acts like a continuous hit. Its speed goes from MinSpeedForFeedback at
 			// the centre to SpeedForMaxRotation at the rim and beyond.
-			CollisionReactionMovement = (Vector2)( dif/magnitude * Mathf.Lerp(MinSpeedForFeedback, SpeedForMaxRotation, magnitude/PanRadius));
+			CollisionReactionMovement = dif/magnitude * Mathf.Lerp(MinSpeedForFeedback, SpeedForMaxRotation, magnitude/PanRadius);
 			ReactToMovement(CollisionReactionMovement);
 			prevPos = touchPos;
 		} else {
@@ -338,7 +338,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 			
             distance /= magnitude;
             distance *= (magnitude-r);
-            p -= (Vector2)distance;
+            p -= distance;
         }
 
         return p;
@@ -347,7 +347,7 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
     Vector3 ComputeFoodSpawnPosition(FoodGameObject fgo)
     {
         // use foodAABBcenter for better precision
-		Vector2 localPivotCenter = (Vector2)fgo.GetCenter();
+		Vector2 localPivotCenter = fgo.GetCenter();
         Vector2 worldPivotCenter = Vec2.New(fgo.trans.position) + localPivotCenter;
 
 		float socketSize = Mathf.Max(fgo.Instance.rootAABBSize.x, fgo.Instance.rootAABBSize.y) * fgo.Scale.x;
@@ -371,10 +371,9 @@ public class FryingPanController : SingleBehaviour<FryingPanController> {
 	            {
 					// Each overlapping food proposes a centre pushed away from it by half the sum
 					// of both larger sides. The new centre is the average of those proposals.
-					Vector3 extra = center + (srcBounds.center - activeBounds.center).normalized * ((Mathf.Max(activeBounds.size.x, activeBounds.size.y) + Mathf.Max(srcBounds.size.x, srcBounds.size.y)) * 0.5f * 1);
+					Vector3 extra = center + (srcBounds.center - activeBounds.center).normalized * ((Mathf.Max(activeBounds.size.x, activeBounds.size.y) + Mathf.Max(srcBounds.size.x, srcBounds.size.y)) * 0.5f);
 					
-					Vector3 target = extra;
-					adjustionToOut += target;
+					adjustionToOut += extra;
 					adjustCount++;
 	            }
 	            

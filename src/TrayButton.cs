@@ -18,7 +18,6 @@ public class TrayButton : GUIButton {
 		base.Start();
 		trans = transform;
 		
-		trans = transform;
 		// Flipped rest position sits 1.3 units above the normal rest position.
 		orgFlipedPos = orgPos = trans.position;
 		orgFlipedPos.y += 1.3f;
@@ -96,8 +95,7 @@ public class TrayButton : GUIButton {
 		if(touch != null && !flippedState) {
 			Vector3 current = touch.ScreenPositionAtDepthOnPlane(0);
 			Vector3 offset = current - orgTouchPos;
-			float os = RubberCurve.Evaluate(offset.y/4); 
-			RubberOffest.y = os;
+			RubberOffest.y = RubberCurve.Evaluate(offset.y/4);
 		}
 		
 		// Each frame moves a share of the remaining gap, 10 times deltaTime; at 60 fps that is
