@@ -19,13 +19,13 @@ namespace UnityEngine {
 
 		// enter is the distance along the ray: false with 0 when parallel, false with a negative one when behind.
 		public bool Raycast(Ray ray, out float enter) {
-			float a = Vector3.Dot(ray.direction, m_Normal);
-			float num = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-			if (Mathf.Approximately(a, 0f)) {
+			float alongNormal = Vector3.Dot(ray.direction, m_Normal);
+			float originDistance = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
+			if (Mathf.Approximately(alongNormal, 0f)) {
 				enter = 0f;
 				return false;
 			}
-			enter = num / a;
+			enter = originDistance / alongNormal;
 			return enter > 0f;
 		}
 	}
